@@ -51,6 +51,7 @@ namespace UnityEngine
 			assetDepth = deferDepth = frameCount = 0; time = unscaledTime = 0; timeScale = 1f; inFrame = endOfFramePhase = false;
 			SceneBuilder = null; QuitCalled = false; activeScene = ""; pendingScene = null; lastTapEnd = 0;
 			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			AdServices.Reset();
 			PlayerPrefs.Load();
 		}
 

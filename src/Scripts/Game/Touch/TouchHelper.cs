@@ -211,7 +211,7 @@ public class TouchHelper : SingletonCustom<TouchHelper>
 
 		for (int i = 0; i < arrayPrevTouchTime.Length; ++i)
 		{
-			arrayPrevTouchTime[i] = DOUBLE_TAP_CHECK_TIME;
+			arrayPrevTouchTime[i] = 0f;
 			arrayIsDoubleTap[i] = false;
 			arrayStartDoubleTap[i] = false;
 		}
