@@ -20,6 +20,7 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 			if (line.Trim().Length > 0) Command(line);
+		PlayerPrefs.Save();	// Unity writes the prefs when the app quits
 		return 0;
 	}
 
@@ -32,14 +33,14 @@ public static class Program
 		GameSaveData.SetSelectInningIndex(Array.IndexOf(new[] { 1, 3, 5, 9 }, _innings));
 	}
 
-	/// <summary>One typed line: wait S, click OBJECT METHOD [ARG], key KEY, tap X Y, net on|off, dump.</summary>
+	/// <summary>One typed line: wait S, click OBJECT METHOD [ARG...], key KEY, tap X Y, net on|off, dump.</summary>
 	public static void Command(string _line)
 	{
 		var w = _line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (w[0])
 		{
 			case "wait": UnityHost.Run(float.Parse(w[1])); break;
-			case "click": Click(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+			case "click": Click(w[1], w[2], w.Skip(3).ToArray()); break;
 			case "key": UnityHost.PressKey(Enum.Parse<KeyCode>(w[1])); UnityHost.Step(); break;
 			case "tap": UnityHost.Tap(new Vector2(float.Parse(w[1]), float.Parse(w[2]))); UnityHost.Run(2 * UnityHost.FrameTime); break;
 			case "net": UnityHost.Reachability = w[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
@@ -49,16 +50,17 @@ public static class Program
 	}
 
 	/// <summary>A button tap: the method called on the object of that name, as a 2D Toolkit button sends it.</summary>
-	static void Click(string _object, string _method, string _arg)
+	static void Click(string _object, string _method, string[] _arg)
 	{
 		var go = UnityHost.AllObjects.FirstOrDefault(o => o.name == _object && o.activeInHierarchy);
 		if (go == null) { UnityHost.Out.WriteLine($"click: no {_object} on screen"); return; }
 		foreach (var c in go.GetComponents<MonoBehaviour>())
 		{
-			var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == _method && x.GetParameters().Length == (_arg == null ? 0 : 1));
+			var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(x => x.Name == _method && x.GetParameters().Length >= _arg.Length)
+				.OrderBy(x => x.GetParameters().Length).FirstOrDefault();
 			if (m == null) continue;
-			object[] args = _arg == null ? null : new[] { Convert(_arg, m.GetParameters()[0].ParameterType) };
+			// Arguments left out: their default value (a callback: none).
+			object[] args = m.GetParameters().Select((p, i) => i < _arg.Length ? Convert(_arg[i], p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
 			object ret = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
 			if (m.ReturnType != typeof(void)) UnityHost.Out.WriteLine($"{_object}.{_method} -> {ret}");
 			return;
@@ -67,7 +69,7 @@ public static class Program
 	}
 
 	static object Convert(string _arg, Type _type) =>
-		_type.IsEnum ? Enum.Parse(_type, _arg) : System.Convert.ChangeType(_arg, _type, System.Globalization.CultureInfo.InvariantCulture);
+		_arg == "null" ? null : _type.IsEnum ? Enum.Parse(_type, _arg) : System.Convert.ChangeType(_arg, _type, System.Globalization.CultureInfo.InvariantCulture);
 
 	/// <summary>What the screen shows: each active object, with its sprite, text, alpha or fill.</summary>
 	public static void Dump()

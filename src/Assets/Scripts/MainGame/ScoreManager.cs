@@ -30,6 +30,10 @@ public class ScoreManager : SingletonCustom<ScoreManager> {
 	private int[,] recordNum = new int[2, 3];								// 打撃記録の数(プレイヤー, RecordType)
 	private bool isChangeScoreColor = false;								// 得点の色を変えているか
 
+	private void Start() {
+		UpdateScoreDisplay();
+	}
+
 	/// <summary>
 	/// 今のイニングに得点を加える
 	/// </summary>
