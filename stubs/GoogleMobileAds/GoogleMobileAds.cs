@@ -23,10 +23,7 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class BannerView
 	{
@@ -49,7 +46,7 @@ namespace GoogleMobileAds.Api
 		{
 			if (Application.internetReachability == NetworkReachability.NotReachable)
 			{
-				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Network Error" });
+				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
 				return;
 			}
 			Set(visible, true);

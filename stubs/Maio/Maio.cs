@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class Maio
 {
-	public enum FailReason { Unknown, NetworkConnection }
+	public enum FailReason { }
 
 	public static event Action OnInitialized;
 	public static event Action<string, bool> OnChangedCanShow;

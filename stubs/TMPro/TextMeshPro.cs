@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro's TMP_Text/TextMeshPro (Unity can't run here): text, font size; preferredWidth measured plainly (full-width 1 em, half-width 0.5 em per character × fontSize).
+// Stand-in for TextMesh Pro's TMP_Text/TextMeshPro (Unity can't run here): text; preferredWidth measured plainly (full-width 1 em, half-width 0.5 em per character × the default font size 36).
 using UnityEngine.UI;
 
 namespace TMPro
@@ -6,7 +6,7 @@ namespace TMPro
 	public abstract class TMP_Text : MaskableGraphic
 	{
 		public string text { get; set; } = "";
-		public float fontSize { get; set; } = 36f;
+		const float fontSize = 36f;
 
 		/// Width of the longest line.
 		public float preferredWidth

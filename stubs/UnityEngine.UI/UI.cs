@@ -22,12 +22,12 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+		public enum Type { Filled }
+		public enum FillMethod { Radial360 }
 		float _fillAmount = 1f;
 		public Sprite sprite { get; set; }
 		public Type type { get; set; }
-		public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
+		public FillMethod fillMethod { get; set; }
 		public float fillAmount { get => _fillAmount; set => _fillAmount = Mathf.Clamp01(value); }
 		public bool preserveAspect { get; set; }
 	}
@@ -56,8 +56,8 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(Canvas))]
 	public class CanvasScaler : MonoBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+		public enum ScaleMode { ScaleWithScreenSize }
+		public enum ScreenMatchMode { Shrink }
 		public ScaleMode uiScaleMode { get; set; }
 		public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
 		public ScreenMatchMode screenMatchMode { get; set; }

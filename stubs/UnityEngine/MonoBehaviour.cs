@@ -9,7 +9,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) => UnityHost.AddInvoke(this, methodName, time);
 		public void CancelInvoke() => UnityHost.invokes.RemoveAll(i => i.target == this);
-		public void CancelInvoke(string methodName) => UnityHost.invokes.RemoveAll(i => i.target == this && i.method == methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => UnityHost.StartCoroutine(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -22,9 +21,6 @@ namespace UnityEngine
 			return UnityHost.StartCoroutine(this, e, methodName);
 		}
 		public void StopCoroutine(string methodName) => UnityHost.StopCoroutines(c => c.owner == this && c.byName == methodName);
-		public void StopCoroutine(IEnumerator routine) => UnityHost.StopCoroutines(c => c.owner == this && c.root == routine);
-		public void StopCoroutine(Coroutine routine) => UnityHost.StopCoroutines(c => c == routine);
-		public void StopAllCoroutines() => UnityHost.StopCoroutines(c => c.owner == this);
 	}
 
 	public class YieldInstruction { }
@@ -41,7 +37,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
 		internal string byName;
 		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
 		internal bool done, atEndOfFrame;

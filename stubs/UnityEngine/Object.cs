@@ -16,7 +16,6 @@ namespace UnityEngine
 			set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else _name = value; }
 		}
 		internal static bool Alive(Object o) => !(o is null) && !o.destroyed;
-		public static implicit operator bool(Object o) => Alive(o);
 		public static bool operator ==(Object a, Object b)
 		{
 			bool an = !Alive(a), bn = !Alive(b);
@@ -27,14 +26,10 @@ namespace UnityEngine
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => Alive(this) ? $"{name} ({GetType().Name})" : "null";
 
-		public static Object Instantiate(Object original) => UnityHost.Instantiate(original, null, false, default, default);
 		public static Object Instantiate(Object original, Transform parent) => UnityHost.Instantiate(original, parent, false, default, default);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => UnityHost.Instantiate(original, null, true, position, rotation);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => UnityHost.Instantiate(original, parent, true, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
 		/// Destroyed at the end of the frame (at once when called outside a frame), or after t seconds.
 		public static void Destroy(Object obj, float t = 0f) => UnityHost.Destroy(obj, t);
@@ -45,7 +40,6 @@ namespace UnityEngine
 		}
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) => UnityHost.Find(type).FirstOrDefault();
-		internal Object CloneShallow() => (Object)MemberwiseClone();
 	}
 
 	public sealed class GameObject : Object
@@ -55,8 +49,7 @@ namespace UnityEngine
 		internal Func<GameObject> factory;
 		internal Transform tr;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			isAsset = UnityHost.assetDepth > 0;
@@ -64,7 +57,6 @@ namespace UnityEngine
 			tr = new Transform();
 			tr.go = this;
 			comps.Add(tr);
-			foreach (Type t in components) AddComponent(t);
 		}
 		public Transform transform => tr;
 		public GameObject gameObject => this;
@@ -79,8 +71,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { r.m_Type0, r.m_Type1 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			if (type == typeof(RectTransform) && !(tr is RectTransform))
 			{
 				var rt = new RectTransform();
@@ -101,9 +92,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) => comps.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 		public T[] GetComponents<T>() => comps.Where(c => !c.destroyed).OfType<T>().ToArray();
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 		/// Calls the method (any visibility) on every behaviour of this object; its one parameter gets value.
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -129,34 +117,18 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public void SendMessage(string methodName) => go.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
 	}
 
 	public class Behaviour : Component
 	{
-		bool _enabled = true;
-		public bool enabled
-		{
-			get => _enabled;
-			set
-			{
-				if (_enabled == value) return;
-				_enabled = value;
-				if (this is MonoBehaviour m) UnityHost.EnabledChanged(m);
-			}
-		}
-		public bool isActiveAndEnabled => _enabled && go != null && go.activeInHierarchy;
+		public bool isActiveAndEnabled => go != null && go.activeInHierarchy;
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; }
 	}
 }

@@ -19,8 +19,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public Shader shader { get; set; }
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { }
 		public void SetFloat(string name, float value) => floats[name] = value;
 		public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
 	}
@@ -37,12 +36,10 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceOverlay }
 
 	[RequireComponent(typeof(RectTransform))]
 	public sealed class Canvas : Behaviour

@@ -10,10 +10,9 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time => (float)UnityHost.time;
-		public static float deltaTime => UnityHost.FrameTime * UnityHost.timeScale;
+		public static float deltaTime => UnityHost.FrameTime;
 		public static float unscaledDeltaTime => UnityHost.FrameTime;
 		public static int frameCount => UnityHost.frameCount;
-		public static float timeScale { get => UnityHost.timeScale; set => UnityHost.timeScale = value; }
 	}
 
 	public static class Debug
@@ -21,7 +20,6 @@ namespace UnityEngine
 		static string S(object m) => m == null ? "Null" : m.ToString();
 		public static void Log(object message) => UnityHost.Out.WriteLine(S(message));
 		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogWarning(object message) => UnityHost.Out.WriteLine("Warning: " + S(message));
 		public static void LogError(object message) => UnityHost.Out.WriteLine("Error: " + S(message));
 	}
 
@@ -42,7 +40,7 @@ namespace UnityEngine
 		static Dictionary<string, object> P { get { if (prefs == null) Load(); return prefs; } }
 		static string Esc(string s) => s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
 		static string Unesc(string s) => System.Text.RegularExpressions.Regex.Replace(s, @"\\(.)", m => m.Groups[1].Value == "t" ? "\t" : m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "r" ? "\r" : m.Groups[1].Value);
-		/// Reads UnityHost.PrefsPath: lines "i|f|s TAB key TAB value".
+		/// Reads UnityHost.PrefsPath: lines "i|s TAB key TAB value".
 		internal static void Load()
 		{
 			prefs = new Dictionary<string, object>();
@@ -52,7 +50,7 @@ namespace UnityEngine
 				string[] f = line.Split('\t');
 				if (f.Length != 3) continue;
 				string k = Unesc(f[1]), v = Unesc(f[2]);
-				prefs[k] = f[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : f[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+				prefs[k] = f[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
 			}
 		}
 		public static void Save()
@@ -61,28 +59,22 @@ namespace UnityEngine
 			string dir = Path.GetDirectoryName(Path.GetFullPath(UnityHost.PrefsPath));
 			Directory.CreateDirectory(dir);
 			File.WriteAllLines(UnityHost.PrefsPath, P.Select(kv =>
-				(kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Esc(kv.Key) + "\t" + Esc(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
+				(kv.Value is int ? "i" : "s") + "\t" + Esc(kv.Key) + "\t" + Esc(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
 		}
 		static T Get<T>(string key, T def) => P.TryGetValue(key, out object v) && v is T t ? t : def;
 		public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-		public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
 		public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
 		public static void SetInt(string key, int value) => P[key] = value;
-		public static void SetFloat(string key, float value) => P[key] = value;
 		public static void SetString(string key, string value) => P[key] = value ?? "";
-		public static bool HasKey(string key) => P.ContainsKey(key);
-		public static void DeleteKey(string key) => P.Remove(key);
-		public static void DeleteAll() => P.Clear();
 	}
 
-	public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+	public enum RuntimePlatform { Android = 11 }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
-		public static NetworkReachability internetReachability { get => UnityHost.Reachability; set => UnityHost.Reachability = value; }
+		public static NetworkReachability internetReachability => UnityHost.Reachability;
 		public static string persistentDataPath => UnityHost.PersistentDataPath;
 		public static void OpenURL(string url) { UnityHost.OpenedUrls.Add(url); UnityHost.Note("OpenURL " + url); }
 		public static void Quit() { UnityHost.QuitCalled = true; UnityHost.Note("Application.Quit"); }
@@ -90,33 +82,25 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get => UnityHost.ScreenWidth; set => UnityHost.ScreenWidth = value; }
-		public static int height { get => UnityHost.ScreenHeight; set => UnityHost.ScreenHeight = value; }
+		public static int width => UnityHost.ScreenWidth;
+		public static int height => UnityHost.ScreenHeight;
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, K = 107 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape = 27, K = 107 }
+	public enum TouchPhase { Began, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
 	}
 
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) => UnityHost.keysDown.Contains(key);
-		public static bool GetKey(KeyCode key) => UnityHost.keysDown.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => UnityHost.keysUp.Contains(key);
 		public static Touch[] touches => UnityHost.Touches();
 		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int index) => touches[index];
-		public static Vector3 mousePosition { get { UnityHost.Touches(); return UnityHost.mousePosition; } }
-		static bool Mouse(int button, TouchPhase p) => button == 0 && touches.Any(t => t.phase == p);
-		public static bool GetMouseButtonDown(int button) => Mouse(button, TouchPhase.Began);
-		public static bool GetMouseButton(int button) => Mouse(button, TouchPhase.Began);
-		public static bool GetMouseButtonUp(int button) => Mouse(button, TouchPhase.Ended);
 	}
 
 	public static class Resources

@@ -80,8 +80,7 @@ namespace UnityEngine
 			return _parent == null ? p : _parent.TransformPoint(p);
 		}
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
 		{
@@ -93,10 +92,5 @@ namespace UnityEngine
 	public sealed class RectTransform : Transform
 	{
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f), sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition
-		{
-			get => localPosition;
-			set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-		}
 	}
 }

@@ -18,12 +18,11 @@ namespace UnityEngine
 		public static string PersistentDataPath = Path.Combine(Path.GetTempPath(), "UnityHost");
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static List<string> OpenedUrls = new List<string>();
-		public static List<string> Notes = new List<string>();
 		public static bool QuitCalled;
 		public static int ScreenWidth = 1080, ScreenHeight = 1920;
 
 		/// A stand-in's one-line note (scene loaded, URL opened, sound played, ad shown ...).
-		public static void Note(string line) { Notes.Add(line); Out.WriteLine(line); }
+		public static void Note(string line) => Out.WriteLine(line);
 		public static IEnumerable<GameObject> AllObjects => objects.Where(o => !o.destroyed).ToArray();
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -37,8 +36,7 @@ namespace UnityEngine
 		internal static int assetDepth, deferDepth;
 		internal static bool inFrame, endOfFramePhase;
 		internal static int frameCount;
-		internal static double time, unscaledTime;
-		internal static float timeScale = 1f;
+		internal static double time;
 		internal static string activeScene = "", pendingScene;
 
 		// ---- host driving ----
@@ -47,8 +45,8 @@ namespace UnityEngine
 			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.comps) c.destroyed = true; }
 			foreach (var a in assets.Values) a.destroyed = true;
 			objects.Clear(); behaviours.Clear(); deferredList.Clear(); invokes.Clear(); coroutines.Clear(); pendingDestroy.Clear();
-			prefabs.Clear(); assets.Clear(); Notes.Clear(); OpenedUrls.Clear(); keysNext.Clear(); keysDown.Clear(); keysUp.Clear(); taps.Clear();
-			assetDepth = deferDepth = frameCount = 0; time = unscaledTime = 0; timeScale = 1f; inFrame = endOfFramePhase = false;
+			prefabs.Clear(); assets.Clear(); OpenedUrls.Clear(); keysNext.Clear(); keysDown.Clear(); taps.Clear();
+			assetDepth = deferDepth = frameCount = 0; time = 0; inFrame = endOfFramePhase = false;
 			SceneBuilder = null; QuitCalled = false; activeScene = ""; pendingScene = null; lastTapEnd = 0;
 			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			AdServices.Reset();
@@ -65,9 +63,8 @@ namespace UnityEngine
 		public static void Step()
 		{
 			frameCount++;
-			time += (double)FrameTime * timeScale;
-			unscaledTime += FrameTime;
-			keysUp.Clear(); keysUp.AddRange(keysDown); keysDown.Clear(); keysDown.AddRange(keysNext); keysNext.Clear();
+			time += FrameTime;
+			keysDown.Clear(); keysDown.AddRange(keysNext); keysNext.Clear();
 			inFrame = true;
 			try
 			{
@@ -106,10 +103,9 @@ namespace UnityEngine
 		}
 
 		// ---- input ----
-		internal static readonly List<KeyCode> keysNext = new List<KeyCode>(), keysDown = new List<KeyCode>(), keysUp = new List<KeyCode>();
+		internal static readonly List<KeyCode> keysNext = new List<KeyCode>(), keysDown = new List<KeyCode>();
 		internal static readonly List<(int frame, Touch touch)> taps = new List<(int, Touch)>();
 		static int lastTapEnd;
-		internal static Vector3 mousePosition;
 		public static void PressKey(KeyCode k) => keysNext.Add(k);
 		/// A touch: Began the next frame (after any earlier tap), Ended the frame after.
 		public static void Tap(Vector2 screenPos)
@@ -122,9 +118,7 @@ namespace UnityEngine
 		internal static Touch[] Touches()
 		{
 			taps.RemoveAll(t => t.frame < frameCount);
-			var now = taps.Where(t => t.frame == frameCount).Select(t => t.touch).ToArray();
-			if (now.Length > 0) mousePosition = now[0].position;
-			return now;
+			return taps.Where(t => t.frame == frameCount).Select(t => t.touch).ToArray();
 		}
 
 		// ---- prefabs and scenes ----
@@ -166,77 +160,23 @@ namespace UnityEngine
 			return r;
 		}
 
+		/// A prefab's live copy: its factory builds it again (only host-registered prefabs are instantiated).
 		internal static Object Instantiate(Object original, Transform parent, bool place, Vector3 pos, Quaternion rot)
 		{
 			if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null) { var o = original.CloneShallow(); o.name = original.name + "(Clone)"; return o; }
+			if (src?.factory == null) throw new NotSupportedException("Only prefabs registered with UnityHost.RegisterPrefab can be instantiated: " + original.name);
 			Object result = null;
 			Deferred(() =>
 			{
-				GameObject copy;
-				if (src.factory != null)
-				{
-					copy = src.factory();
-					result = original is GameObject ? copy : SameType(copy, original.GetType()).ElementAtOrDefault(SameType(src, original.GetType()).ToList().IndexOf(original));
-				}
-				else
-				{
-					var map = new Dictionary<Object, Object>();
-					copy = Clone(src, map);
-					foreach (var c in map.Values.OfType<Component>()) Remap(c, map);
-					result = map[original];
-				}
+				GameObject copy = src.factory();
+				result = original is GameObject ? copy : copy.comps.FirstOrDefault(c => c.GetType() == original.GetType());
 				copy.name = src.name + "(Clone)";
 				copy.transform.SetParent(parent, false);
 				if (place) { copy.transform.position = pos; copy.transform.rotation = rot; }
 				return 0;
 			});
 			return result;
-		}
-
-		static IEnumerable<Object> SameType(GameObject g, Type t) => g.comps.Where(c => c.GetType() == t);
-		static GameObject Clone(GameObject src, Dictionary<Object, Object> map)
-		{
-			var go = new GameObject(src.name) { active = src.active };
-			map[src] = go;
-			if (src.transform is RectTransform sr) { go.AddComponent<RectTransform>(); var r = (RectTransform)go.transform; r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax; r.pivot = sr.pivot; r.sizeDelta = sr.sizeDelta; }
-			Transform t = go.transform, st = src.transform;
-			t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
-			map[st] = t;
-			foreach (var c in src.comps.Where(c => !(c is Transform) && !c.destroyed))
-			{
-				var n = (Component)c.CloneShallow();
-				n.go = go;
-				if (n is MonoBehaviour m) { m.awoken = m.started = m.deferred = false; go.comps.Add(n); Added(m); }
-				else go.comps.Add(n);
-				map[c] = n;
-			}
-			foreach (Transform ch in st.children.ToArray()) Clone(ch.gameObject, map).transform.SetParent(t, false);
-			return go;
-		}
-
-		static void Remap(Component c, Dictionary<Object, Object> map)
-		{
-			for (Type ty = c.GetType(); ty != typeof(Component); ty = ty.BaseType)
-				foreach (var f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.DeclaringType.Assembly == typeof(Object).Assembly && f.DeclaringType.Namespace == "UnityEngine") continue;
-					object v = f.GetValue(c);
-					if (v is Object o && !(o is null) && map.TryGetValue(o, out var n)) f.SetValue(c, n);
-					else if (v is Array arr && !(v is string))
-					{
-						var na = (Array)arr.Clone();
-						for (int i = 0; i < na.Length; i++) if (na.GetValue(i) is Object e && map.TryGetValue(e, out var ne)) na.SetValue(ne, i);
-						f.SetValue(c, na);
-					}
-					else if (v is IList list && v.GetType().IsGenericType)
-					{
-						var nl = (IList)Activator.CreateInstance(v.GetType());
-						foreach (var e in list) nl.Add(e is Object eo && map.TryGetValue(eo, out var ne) ? ne : e);
-						f.SetValue(c, nl);
-					}
-				}
 		}
 
 		// ---- lifecycle ----
@@ -290,15 +230,9 @@ namespace UnityEngine
 				else
 				{
 					StopCoroutines(c => c.owner == m);
-					if (m.enabled && m.awoken) Call(m, "OnDisable");
+					if (m.awoken) Call(m, "OnDisable");
 				}
 			}
-		}
-		internal static void EnabledChanged(MonoBehaviour m)
-		{
-			if (m.destroyed || m.deferred || m.go == null || !m.go.activeInHierarchy || m.go.isAsset) return;
-			if (m.enabled) Wake(m);
-			else if (m.awoken) Call(m, "OnDisable");
 		}
 
 		// ---- destroy ----
@@ -362,7 +296,7 @@ namespace UnityEngine
 				Debug.LogError($"Coroutine couldn't be started because the game object '{owner.name}' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, root = routine, byName = byName };
+			var c = new Coroutine { owner = owner, byName = byName };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Resume(c);

@@ -99,8 +99,8 @@ public class iTween : MonoBehaviour
 				if (other != this && other.begun && !other.done && other.kind == kind) other.Finish();
 		if (kind == Kind.ValueTo)
 		{
-			from = Parts(args["from"]);
-			to = Parts(args["to"]);
+			from = new float[] { Convert.ToSingle(args["from"]) };
+			to = new float[] { Convert.ToSingle(args["to"]) };
 		}
 		else
 		{
@@ -109,7 +109,7 @@ public class iTween : MonoBehaviour
 			bool add = kind == Kind.MoveAdd, shake = kind == Kind.ShakeRotation;
 			to = shake ? new float[3] : (float[])from.Clone();
 			mask = new bool[3];
-			object whole = args[kind == Kind.ScaleTo ? "scale" : kind == Kind.RotateTo ? "rotation" : add || shake ? "amount" : "position"];
+			object whole = kind == Kind.MoveTo ? args["position"] : null;
 			float[] set = whole is Vector3 w ? new float[] { w.x, w.y, w.z } : new float[3];
 			for (int i = 0; i < 3; i++)
 			{
@@ -126,7 +126,7 @@ public class iTween : MonoBehaviour
 					mask[i] = true;
 				}
 		}
-		Call("onstart", args["onstartparams"]);
+		Call("onstart", null);
 	}
 
 	void Apply(float _t)
@@ -142,12 +142,12 @@ public class iTween : MonoBehaviour
 		}
 		if (kind == Kind.ValueTo)
 		{
-			Call("onupdate", Whole(now));
+			Call("onupdate", now[0]);
 			return;
 		}
 		Vector3 cur = Read();
 		Write(new Vector3(mask[0] ? now[0] : cur.x, mask[1] ? now[1] : cur.y, mask[2] ? now[2] : cur.z));
-		Call("onupdate", args["onupdateparams"]);
+		Call("onupdate", null);
 	}
 
 	float Ease(float _t)
@@ -170,33 +170,16 @@ public class iTween : MonoBehaviour
 	Vector3 Read()
 	{
 		if (kind == Kind.ScaleTo) return transform.localScale;
-		if (kind == Kind.RotateTo || kind == Kind.ShakeRotation) return Local ? transform.localEulerAngles : transform.eulerAngles;
+		if (kind == Kind.RotateTo || kind == Kind.ShakeRotation) return transform.localEulerAngles;
 		return Local ? transform.localPosition : transform.position;
 	}
 
 	void Write(Vector3 _v)
 	{
 		if (kind == Kind.ScaleTo) transform.localScale = _v;
-		else if (kind == Kind.RotateTo || kind == Kind.ShakeRotation)
-		{
-			if (Local) transform.localEulerAngles = _v; else transform.eulerAngles = _v;
-		}
+		else if (kind == Kind.RotateTo || kind == Kind.ShakeRotation) transform.localEulerAngles = _v;
 		else if (Local) transform.localPosition = _v;
 		else transform.position = _v;
-	}
-
-	static float[] Parts(object _v)
-	{
-		if (_v is Vector3 v) return new float[] { v.x, v.y, v.z };
-		if (_v is Color c) return new float[] { c.r, c.g, c.b, c.a };
-		return new float[] { Convert.ToSingle(_v) };
-	}
-
-	object Whole(float[] _p)
-	{
-		if (args["from"] is Vector3) return new Vector3(_p[0], _p[1], _p[2]);
-		if (args["from"] is Color) return new Color(_p[0], _p[1], _p[2], _p[3]);
-		return _p[0];
 	}
 
 	/// <summary>コールバック: メソッド名なら対象(既定は自分のGameObject)へSendMessage、デリゲートなら呼ぶ</summary>

@@ -18,7 +18,7 @@ public class tk2dBaseSprite : MonoBehaviour
 	public Vector3 BuiltScale { get; private set; }
 
 	public Color color { get { return _color; } set { _color = value; Build(); } }
-	public Vector3 scale { get { return _scale; } set { _scale = value; Build(); } }
+	public Vector3 scale { get { return _scale; } }
 	public tk2dSpriteDefinition CurrentSprite { get { return new tk2dSpriteDefinition { name = spriteName }; } }
 
 	protected void Awake()

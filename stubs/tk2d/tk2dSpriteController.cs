@@ -3,11 +3,10 @@ using UnityEngine;
 
 public class tk2dSpriteController : tk2dSprite
 {
-	public string TextureName { get { return CurrentSprite.name; } set { SetSprite(value); } }
+	public string TextureName { set { SetSprite(value); } }
 
 	public float ColorA
 	{
-		get { return color.a; }
 		set { Color c = color; c.a = value; color = c; }
 	}
 }

@@ -48,10 +48,16 @@ public static class GameSaveData {
 		}
 	}
 
+	/// <summary>
+	/// メインゲームモードを設定.
+	/// </summary>
 	public static void SetSelectMainGameMode(MainGameMode _mode) {
 		PlayerPrefs.SetInt(PREF_SELECT_MAIN_GAME_MODE, (int)_mode);
 	}
 
+	/// <summary>
+	/// 選択中のメインゲームモード.
+	/// </summary>
 	public static MainGameMode GetSelectMainGameMode() {
 		return (MainGameMode)PlayerPrefs.GetInt(PREF_SELECT_MAIN_GAME_MODE, (int)MainGameMode.NONE);
 	}
@@ -70,22 +76,37 @@ public static class GameSaveData {
 		return PlayerPrefs.GetInt(PREF_IS_VS_CPU, 0) == 1;
 	}
 
+	/// <summary>
+	/// CPUと対戦するかを設定.
+	/// </summary>
 	public static void SetIsVsCpu(bool _isVsCpu) {
 		PlayerPrefs.SetInt(PREF_IS_VS_CPU, _isVsCpu ? 1 : 0);
 	}
 
+	/// <summary>
+	/// CPUの強さ.
+	/// </summary>
 	public static GameDataParams.AiStrength GetCpuStrength() {
 		return (GameDataParams.AiStrength)PlayerPrefs.GetInt(PREF_CPU_STRENGTH, (int)GameDataParams.AiStrength.COMMON);
 	}
 
+	/// <summary>
+	/// CPUの強さを設定.
+	/// </summary>
 	public static void SetCpuStrength(GameDataParams.AiStrength _strength) {
 		PlayerPrefs.SetInt(PREF_CPU_STRENGTH, (int)_strength);
 	}
 
+	/// <summary>
+	/// CPUの戦法タイプ.
+	/// </summary>
 	public static GameDataParams.AiTacticsType GetCpuTacticsType() {
 		return (GameDataParams.AiTacticsType)PlayerPrefs.GetInt(PREF_CPU_TACTICS_TYPE, (int)GameDataParams.AiTacticsType.BALANCE);
 	}
 
+	/// <summary>
+	/// CPUの戦法タイプを設定.
+	/// </summary>
 	public static void SetCpuTacticsType(GameDataParams.AiTacticsType _tacticsType) {
 		PlayerPrefs.SetInt(PREF_CPU_TACTICS_TYPE, (int)_tacticsType);
 	}
@@ -97,6 +118,9 @@ public static class GameSaveData {
 		return PlayerPrefs.GetInt(PREF_FIRST_PLAYER_FIRST_ATTACK, 1) == 1;
 	}
 
+	/// <summary>
+	/// 1Pが先攻かを設定.
+	/// </summary>
 	public static void SetFirstPlayerFirstAttack(bool _isFirstAttack) {
 		PlayerPrefs.SetInt(PREF_FIRST_PLAYER_FIRST_ATTACK, _isFirstAttack ? 1 : 0);
 	}
@@ -126,6 +150,9 @@ public static class GameSaveData {
 		return PlayerPrefs.GetInt(PREF_SELECT_UNIFORM_NO + _playerNo, 0);
 	}
 
+	/// <summary>
+	/// プレイヤーの着るユニフォーム番号を設定.
+	/// </summary>
 	public static void SetSelectUniformNo(int _uniformNo, int _playerNo, bool _isSave) {
 		PlayerPrefs.SetInt(PREF_SELECT_UNIFORM_NO + _playerNo, _uniformNo);
 		Save(_isSave);
@@ -145,6 +172,9 @@ public static class GameSaveData {
 		return PlayerPrefs.GetInt(PREF_HAVE_POINT, 0);
 	}
 
+	/// <summary>
+	/// 所持ポロリを加える.
+	/// </summary>
 	public static void AddHavePoint(int _point, bool _isSave) {
 		PlayerPrefs.SetInt(PREF_HAVE_POINT, GetHavePoint() + _point);
 		Save(_isSave);
@@ -157,6 +187,9 @@ public static class GameSaveData {
 		return PlayerPrefs.GetInt(PREF_UNIFORM_HAVE_NUM + _uniformNo, 0);
 	}
 
+	/// <summary>
+	/// ユニフォームの所持数を加える.
+	/// </summary>
 	public static void AddUniformHaveNum(int _uniformNo, int _num, bool _isSave) {
 		PlayerPrefs.SetInt(PREF_UNIFORM_HAVE_NUM + _uniformNo, GetUniformHaveNum(_uniformNo) + _num);
 		Save(_isSave);

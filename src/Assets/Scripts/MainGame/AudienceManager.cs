@@ -16,18 +16,15 @@ public class AudienceManager : SingletonCustom<AudienceManager> {
 	[SerializeField, Header("観客")]
 	private GameObject[] peopleObj = null;
 
-	private AnimType animType = AnimType.NORMAL;	// 今のアニメーション
-
 	/// <summary>
 	/// 観客のアニメーションを変える
 	/// </summary>
 	/// <param name="_type">アニメーションタイプ</param>
 	public void ChangePeopleAnim(AnimType _type) {
-		animType = _type;
 		for(int i = 0; i < peopleObj.Length; i++) {
 			iTween.Stop(peopleObj[i]);
 			peopleObj[i].transform.SetLocalPositionY(0f);
-			if(animType == AnimType.EXCITE) {
+			if(_type == AnimType.EXCITE) {
 				iTween.MoveTo(peopleObj[i], iTween.Hash("y", Random.Range(0.2f, 0.3f), "time", Random.Range(0.2f, 0.25f), "islocal", true, "easetype", iTween.EaseType.easeOutQuad, "looptype", iTween.LoopType.pingPong));
 			}
 		}

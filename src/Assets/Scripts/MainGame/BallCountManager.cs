@@ -18,14 +18,23 @@ public class BallCountManager : SingletonCustom<BallCountManager> {
 	private int strikeCount = 0;	// ストライク数
 	private int outCount = 0;		// アウト数
 
+	/// <summary>
+	/// ボール数を返す
+	/// </summary>
 	public int GetBallCount() {
 		return ballCount;
 	}
 
+	/// <summary>
+	/// ストライク数を返す
+	/// </summary>
 	public int GetStrikeCount() {
 		return strikeCount;
 	}
 
+	/// <summary>
+	/// アウト数を返す
+	/// </summary>
 	public int GetOutCount() {
 		return outCount;
 	}

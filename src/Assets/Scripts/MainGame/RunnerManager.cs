@@ -64,6 +64,9 @@ public class RunnerManager : SingletonCustom<RunnerManager> {
 		return onBaseCharaNo[_baseNo];
 	}
 
+	/// <summary>
+	/// ランナーキャラのオブジェクトを返す
+	/// </summary>
 	public GameObject GetCharaObj(int _charaNo) {
 		return charaObj[_charaNo];
 	}

@@ -28,7 +28,6 @@ public class ScoreManager : SingletonCustom<ScoreManager> {
 
 	private List<int>[] inningScore = { new List<int>(), new List<int>() };	// イニングごとの得点(プレイヤー順)
 	private int[,] recordNum = new int[2, 3];								// 打撃記録の数(プレイヤー, RecordType)
-	private bool isChangeScoreColor = false;								// 得点の色を変えているか
 
 	private void Start() {
 		UpdateScoreDisplay();
@@ -121,9 +120,8 @@ public class ScoreManager : SingletonCustom<ScoreManager> {
 	/// </summary>
 	/// <param name="_flg">得点が入った時の色にするか</param>
 	public void SetChangeScoreColorFlg(bool _flg) {
-		isChangeScoreColor = _flg;
 		for(int i = 0; i < totalScoreText.Length; i++) {
-			totalScoreText[i].color = isChangeScoreColor ? changeScoreColor : Color.white;
+			totalScoreText[i].color = _flg ? changeScoreColor : Color.white;
 		}
 	}
 

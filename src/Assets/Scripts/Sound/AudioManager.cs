@@ -5,11 +5,17 @@ using UnityEngine;
 /// </summary>
 public class AudioManager : SingletonCustom<AudioManager> {
 
+	/// <summary>
+	/// SEの種類.
+	/// </summary>
 	public enum SE_INDEX {
 		BUTTON_COMMON,	// ボタン
 		TRAIN			// 電車
 	}
 
+	/// <summary>
+	/// 女の子ボイスの種類.
+	/// </summary>
 	public enum VOICE_GIRL_INDEX {
 		TITLE_CALL,
 		ROULETTE_HIT_0,
@@ -26,10 +32,16 @@ public class AudioManager : SingletonCustom<AudioManager> {
 		ROULETTE_DOUNBLE_PLAY_2
 	}
 
+	/// <summary>
+	/// 男の子ボイスの種類.
+	/// </summary>
 	public enum VOICE_BOY_INDEX {
 		TITLE_CALL
 	}
 
+	/// <summary>
+	/// BGMの種類.
+	/// </summary>
 	public enum BGM_INDEX {
 		MENU,
 		MAX_NUM	// 停止時は全BGM
@@ -107,15 +119,15 @@ public class AudioManager : SingletonCustom<AudioManager> {
 	/// <summary>
 	/// 男の子ボイス再生(前のボイスは止める).
 	/// </summary>
-	public void VoicePlay(VOICE_BOY_INDEX _index, bool _isLoop = false) {
+	public void VoicePlay(VOICE_BOY_INDEX _index) {
 		InitSource();
-		Play(voiceSource, voiceBoyClip[(int)_index], _isLoop, 0f, 1f, 1f);
+		Play(voiceSource, voiceBoyClip[(int)_index], false, 0f, 1f, 1f);
 	}
 
 	/// <summary>
 	/// BGM再生.
 	/// </summary>
-	public void BgmPlay(BGM_INDEX _index, bool _isLoop = true, float _delay = 0f, float _volume = 1f) {
+	public void BgmPlay(BGM_INDEX _index, bool _isLoop, float _delay, float _volume) {
 		InitSource();
 		Play(bgmSource[(int)_index], bgmClip[(int)_index], _isLoop, _delay, _volume, 1f);
 	}
@@ -137,6 +149,9 @@ public class AudioManager : SingletonCustom<AudioManager> {
 		}
 	}
 
+	/// <summary>
+	/// BGM再生中かどうか.
+	/// </summary>
 	public bool IsBgmPlaying(BGM_INDEX _index) {
 		InitSource();
 		return bgmSource[(int)_index].isPlaying;

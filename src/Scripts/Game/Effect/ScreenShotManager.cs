@@ -19,10 +19,10 @@ public class ScreenShotManager : SingletonCustom<ScreenShotManager>
 	/// <param name="_callBack">保存後に保存先パスを渡して呼ばれる(null可)</param>
 	public void ScreenShot(Action<bool> _beforeAfter, Action<string> _callBack, int _x, int _y, int _width, int _height, string _name, IMAGE_FORMAT_TYPE _format)
 	{
-		StartCoroutine(_ScreenShot(_beforeAfter, _callBack, _x, _y, _width, _height, _name, _format));
+		StartCoroutine(_ScreenShot(_beforeAfter, _callBack, _x, _y, _width, _height, _name));
 	}
 
-	private IEnumerator _ScreenShot(Action<bool> _beforeAfter, Action<string> _callBack, int _x, int _y, int _width, int _height, string _name, IMAGE_FORMAT_TYPE _format)
+	private IEnumerator _ScreenShot(Action<bool> _beforeAfter, Action<string> _callBack, int _x, int _y, int _width, int _height, string _name)
 	{
 		if (_beforeAfter != null) _beforeAfter(true);
 		yield return new WaitForEndOfFrame();

@@ -7,7 +7,6 @@ public class TouchManager : SingletonCustom<TouchManager>
 	public enum TOUCH_TYPE
 	{
 		DOWN,
-		UP,
 	}
 
 	[Header("座標変換に使うtk2dカメラ")]
@@ -15,8 +14,8 @@ public class TouchManager : SingletonCustom<TouchManager>
 
 	private readonly int TOUCH_MAX = 2;
 
-	/// <summary>	指ごとの押した/離した座標.	</summary>
-	private Vector2[,] arrayTouchPos = null;
+	/// <summary>	指ごとの押した座標.	</summary>
+	private Vector2[] arrayTouchPos = null;
 	private bool[] arrayIsDown = null;
 	private bool[] arrayIsUp = null;
 	private int updateFrame = -1;
@@ -35,11 +34,11 @@ public class TouchManager : SingletonCustom<TouchManager>
 		return _no < TOUCH_MAX && arrayIsUp[_no];
 	}
 
-	/// <summary>	押した/離した座標を返す.	</summary>
+	/// <summary>	押した座標を返す(種類はDOWNのみ).	</summary>
 	public Vector2 GetTouchPos(TOUCH_TYPE _type, int _no)
 	{
 		UpdateTouch();
-		return arrayTouchPos[_no, (int)_type];
+		return arrayTouchPos[_no];
 	}
 
 	private void Update()
@@ -52,7 +51,7 @@ public class TouchManager : SingletonCustom<TouchManager>
 	{
 		if (arrayTouchPos == null)
 		{
-			arrayTouchPos = new Vector2[TOUCH_MAX, 2];
+			arrayTouchPos = new Vector2[TOUCH_MAX];
 			arrayIsDown = new bool[TOUCH_MAX];
 			arrayIsUp = new bool[TOUCH_MAX];
 		}
@@ -67,16 +66,14 @@ public class TouchManager : SingletonCustom<TouchManager>
 			if (i >= Input.touchCount) continue;
 
 			Touch touch = Input.GetTouch(i);
-			Vector2 pos = touch.position * scale;
 			if (touch.phase == TouchPhase.Began)
 			{
 				arrayIsDown[i] = true;
-				arrayTouchPos[i, (int)TOUCH_TYPE.DOWN] = pos;
+				arrayTouchPos[i] = touch.position * scale;
 			}
 			else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
 				arrayIsUp[i] = true;
-				arrayTouchPos[i, (int)TOUCH_TYPE.UP] = pos;
 			}
 		}
 	}

@@ -41,7 +41,6 @@ public class RoginBonus : MonoBehaviour
 		
 		PlayerPrefs.SetString(PREF_ROGIN_BONUS_DATE, today);
 		GameSaveData.AddHavePoint(bonusPoint, true);
-		PlayerPrefs.Save();
 		
 		pointText.text = bonusPoint.ToString();
 		SingletonCustom<SceneManager>.Instance.AddNowLayerCloseCallBack(LayerEnd);
@@ -55,6 +54,9 @@ public class RoginBonus : MonoBehaviour
 	}
 
 
+	/// <summary>
+	/// 閉じるボタン
+	/// </summary>
 	public void ClickCloseBtn()
 	{
 		if(isEnd) return;

@@ -102,6 +102,9 @@ public class Scene_Help : SingletonCustom<Scene_Help>
 
 	#region ボタン
 
+	/// <summary>
+	/// 次のページボタン
+	/// </summary>
 	public void ClickNextBtn()
 	{
 		if(!IsOpen() || pageNo >= pages.Count - 1) return;
@@ -110,6 +113,9 @@ public class Scene_Help : SingletonCustom<Scene_Help>
 	}
 
 
+	/// <summary>
+	/// 前のページボタン
+	/// </summary>
 	public void ClickPrevBtn()
 	{
 		if(!IsOpen() || pageNo <= 0) return;
@@ -118,6 +124,9 @@ public class Scene_Help : SingletonCustom<Scene_Help>
 	}
 
 
+	/// <summary>
+	/// 閉じるボタン
+	/// </summary>
 	public void ClickCloseBtn()
 	{
 		if(!IsOpen()) return;
