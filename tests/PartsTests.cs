@@ -85,7 +85,7 @@ public class PartsTests
 	{
 		Match();
 		string path = Path.Combine(Application.persistentDataPath, "img_TTOD.jpg");
-		File.Delete(path);
+		if (File.Exists(path)) File.Delete(path);
 		var probe = Host.Find("Train").AddComponent<Probe>();
 		Host.Do("key K");
 		Assert.Equal(new[] { false }, probe.seen);
