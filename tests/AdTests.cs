@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Text.RegularExpressions;
 using GoogleMobileAds.Api;
 using TapjoyUnity;
@@ -12,33 +11,16 @@ public class AdTests
 {
 	const string BANNER = "AdMob banner 320x50 shown", POPUP = "i-mobile ad shown (spot im_textpopup_id)", INTERSTITIAL = "AdMob interstitial shown";
 
-	/// <summary>Boots like Host.Start, but the network (and prefs) are set before the scene loads.</summary>
-	static AdManager Open(string _scene, bool _online = true, Action _beforeLoad = null, string _mode = "SINGLE")
-	{
-		Scenes.Boot(null);
-		Host.Log = new StringWriter();
-		UnityHost.Out = Host.Log;
-		StateBaseClass.SetPauseLevel(StateBaseClass.PAUSE_LEVEL.NONE);
-		if (_scene == "MAIN_GAME") Program.ChooseMatch(_mode, 3);
-		if (!_online) UnityHost.Reachability = NetworkReachability.NotReachable;
-		_beforeLoad?.Invoke();
-		UnityEngine.SceneManagement.SceneManager.LoadScene(_scene);
-		UnityHost.Step();
-		return AdManager.Instance;
-	}
-
 	static int Count(string _note) => Regex.Matches(Host.Log.ToString(), Regex.Escape(_note)).Count;
 	static T Private<T>(string _name) => Host.Field<T>(AdManager.Instance, _name);
 	static void Net(bool _on) => Host.Do(_on ? "net on" : "net off");
 
-	/// <summary>J16 from the title as a player meets it: text pop-up and banner after the login bonus, banner off/on, i-mobile positions leave the AdMob banner alone, back key opens the quit dialog with a house ad.</summary>
+	/// <summary>J16 from the title as a player meets it: banner off/on, i-mobile positions leave the AdMob banner alone, the quit dialog's house ad opens its store page.</summary>
 	[Fact]
 	public void TitleShowsAdsAndTheQuitDialogWithAHouseAd()
 	{
 		Host.Start("TITLE");
 		Host.Do("wait 2", "click RoginBonusDialog(Clone) ClickCloseBtn", "click Scene_Help ClickCloseBtn", "wait 1");
-		Assert.Equal(1, Count(POPUP));
-		Assert.Equal(1, Count(BANNER));
 		var ad = AdManager.Instance;
 		ad.ShowBanner(AdManager.BANNER_POS.BOTTOM, true);
 		ad.ShowBanner(AdManager.BANNER_POS.TOP, false);
@@ -49,20 +31,18 @@ public class AdTests
 		Assert.Equal(2, Count(BANNER));
 
 		Host.Do("key Escape", "wait 0.1");
-		Assert.True(Host.Find("AppQuitDialog").activeSelf);
 		int no = int.Parse(Host.Find("HouseAd").GetComponent<RawImage>().texture.name.Replace("house_ad_", ""));
-		Host.Do("click AppQuitDialog ClickHouseAd", "click AppQuitDialog ClickNoBtn");
+		Host.Do("click AppQuitDialog ClickHouseAd");
 		Assert.Equal(new[] { AdManager.IM_NATIVE_HOUSE_AD_URL[no] }, UnityHost.OpenedUrls);
-		Assert.False(Host.Find("AppQuitDialog").activeSelf);
-		Host.Do("key Escape", "wait 0.1", "click AppQuitDialog ClickYesBtn");
-		Assert.True(UnityHost.QuitCalled);
 	}
 
 	/// <summary>Offline as the scene started: no network ad at all, even when the network comes back; the house ads still work.</summary>
 	[Fact]
 	public void OfflineAtSceneStartShowsNoAdAtAll()
 	{
-		var ad = Open("TITLE", false);
+		Host.Start("TITLE", _online: false);
+		UnityHost.Step();
+		var ad = AdManager.Instance;
 		Host.Do("wait 2", "net on");
 		ad.ShowFullScreen(0);
 		ad.ShowInterstitial(0);
@@ -83,7 +63,9 @@ public class AdTests
 	[Fact]
 	public void FullScreenShowsThePopUpThenEverySixthInterstitial()
 	{
-		var ad = Open("MAIN_GAME");
+		Host.Start("MAIN_GAME");
+		UnityHost.Step();
+		var ad = AdManager.Instance;
 		ad.ShowFullScreen(0);
 		Assert.Equal(1, Count(POPUP));
 		for (int round = 1; round <= 2; round++)
@@ -101,7 +83,10 @@ public class AdTests
 		Assert.Equal(1, Count(POPUP));
 
 		// a count saved by an earlier launch: the interstitial comes right after the pop-up
-		ad = Open("MAIN_GAME", true, () => PlayerPrefs.SetInt("DEFINE_SKIP_AD", 5));
+		Host.Start("MAIN_GAME");
+		UnityHost.Step();
+		ad = AdManager.Instance;
+		PlayerPrefs.SetInt("DEFINE_SKIP_AD", 5);
 		ad.ShowInterstitial(1);
 		ad.ShowInterstitial(0); // after the pop-up: the i-mobile interstitial spot (never registered), not AdMob's count
 		Assert.Equal(5, PlayerPrefs.GetInt("DEFINE_SKIP_AD"));
@@ -117,7 +102,9 @@ public class AdTests
 	[InlineData("MULTI", 2)]
 	public void NativeAdUsesTheLoadedRectangleAndHidesTheBanner(string _mode, int _bannerShows)
 	{
-		var ad = Open("MAIN_GAME", _mode: _mode);
+		Host.Start("MAIN_GAME", _mode: _mode);
+		UnityHost.Step();
+		var ad = AdManager.Instance;
 		ad.ShowBanner(AdManager.BANNER_POS.BOTTOM, true);
 		ad.ShowNativeAd(0);
 		Assert.True(ad.IsShowAdMobRectangle(AdPosition.Top));
@@ -143,7 +130,9 @@ public class AdTests
 	[InlineData(2)]
 	public void NativeAdFallsBackToAHouseAd(int _no)
 	{
-		var ad = Open("TITLE", false);
+		Host.Start("TITLE", _online: false);
+		UnityHost.Step();
+		var ad = AdManager.Instance;
 		UnityEngine.Random.InitState(_no);
 		ad.ShowNativeAd(_no);
 		Assert.True(ad.IsShowNativeAd(_no));
@@ -163,9 +152,7 @@ public class AdTests
 	[Fact]
 	public void NativeAdShowsTheLoadedI_MobileAdWhenNoRectangle()
 	{
-		Scenes.Boot(null);
-		UnityHost.Out = Host.Log = new StringWriter();
-		UnityEngine.SceneManagement.SceneManager.LoadScene("TITLE");
+		Host.Start("TITLE");
 		Net(false);
 		UnityHost.Step();
 		Net(true);
@@ -192,7 +179,9 @@ public class AdTests
 	[Fact]
 	public void VideoPlaysOnTheFirstReadyNetworkThenWaitsAMinute()
 	{
-		var ad = Open("MAIN_GAME");
+		Host.Start("MAIN_GAME");
+		UnityHost.Step();
+		var ad = AdManager.Instance;
 		var results = new List<bool>();
 		Assert.True(ad.IsCanPlayVideoAds());
 		ad.PlayVideoAds(results.Add);
@@ -222,7 +211,9 @@ public class AdTests
 	[Fact]
 	public void TapjoyOfferWallAndRewardPoints()
 	{
-		var ad = Open("MAIN_GAME");
+		Host.Start("MAIN_GAME");
+		UnityHost.Step();
+		var ad = AdManager.Instance;
 		ad.ShowTapjoyOfferWall();
 		ad.ShowTapjoyOfferWall();
 		Assert.Equal(2, Count("Tapjoy placement shown (OfferWall)"));

@@ -9,14 +9,15 @@ public static class Host
 {
 	public static StringWriter Log;
 
-	/// <summary>Boots the engine stand-in (prefs from that file, none = a first launch) and loads the scene, as the example does.</summary>
-	public static void Start(string _scene, string _mode = "SINGLE", int _innings = 3, string _prefsFile = null)
+	/// <summary>Boots the engine stand-in (prefs from that file, none = a first launch; the network on or off) and loads the scene, as the example does.</summary>
+	public static void Start(string _scene, string _mode = "SINGLE", int _innings = 3, string _prefsFile = null, bool _online = true)
 	{
 		Scenes.Boot(_prefsFile);
 		Log = new StringWriter();
 		UnityHost.Out = Log;
 		StateBaseClass.SetPauseLevel(StateBaseClass.PAUSE_LEVEL.NONE);
 		if (_scene == "MAIN_GAME") Program.ChooseMatch(_mode, _innings);
+		if (!_online) UnityHost.Reachability = NetworkReachability.NotReachable;
 		UnityEngine.SceneManagement.SceneManager.LoadScene(_scene);
 	}
 

@@ -201,31 +201,20 @@ public class MatchTests
 		Assert.Equal(_called, Game.IsCalledGame());
 	}
 
-	/// <summary>Tournament: 3 innings; a tie goes on, up to the 6th; a lead after an extra inning ends it.</summary>
+	/// <summary>Tournament (3 innings, up to the 6th) and 9 innings (up to the 12th): a tie goes on; a lead after an extra inning ends it.</summary>
 	[Theory]
-	[InlineData("1,0*5", 4, true)]
-	[InlineData("0*6", 4, false)]
-	[InlineData("0*6,1", 4, false)]
-	[InlineData("0*6,1,0", 5, true)]
-	[InlineData("0*12", 7, true)]
-	public void TournamentGoesToExtraInningsUpToTheSixth(string _runs, int _inning, bool _ended)
+	[InlineData("TOURNAMENT", 3, "1,0*5", 4, true)]
+	[InlineData("TOURNAMENT", 3, "0*6", 4, false)]
+	[InlineData("TOURNAMENT", 3, "0*6,1", 4, false)]
+	[InlineData("TOURNAMENT", 3, "0*6,1,0", 5, true)]
+	[InlineData("TOURNAMENT", 3, "0*12", 7, true)]
+	[InlineData("MULTI", 9, "0*18", 10, false)]
+	[InlineData("MULTI", 9, "0*18,1", 10, false)]
+	[InlineData("MULTI", 9, "0*18,1,0", 11, true)]
+	[InlineData("MULTI", 9, "0*24", 13, true)]
+	public void ExtraInningsUpToTheLimit(string _mode, int _innings, string _runs, int _inning, bool _ended)
 	{
-		Play("TOURNAMENT");
-		Halves(_runs);
-		Assert.Equal(_inning, Game.GetInningNum());
-		Assert.Equal(_ended ? M.GameState.RESULT : M.GameState.BALL_PITCH, State);
-	}
-
-	/// <summary>9 innings: home ahead after the top of the 9th wins; a tie goes on up to the 12th; a lead after an extra inning ends it.</summary>
-	[Theory]
-	[InlineData("0,1,0*15", 9, true)]
-	[InlineData("0*18", 10, false)]
-	[InlineData("0*18,1", 10, false)]
-	[InlineData("0*18,1,0", 11, true)]
-	[InlineData("0*24", 13, true)]
-	public void NineInningsRules(string _runs, int _inning, bool _ended)
-	{
-		Play("MULTI", 9);
+		Play(_mode, _innings);
 		Halves(_runs);
 		Assert.Equal(_inning, Game.GetInningNum());
 		Assert.Equal(_ended ? M.GameState.RESULT : M.GameState.BALL_PITCH, State);

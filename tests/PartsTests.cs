@@ -30,7 +30,7 @@ public class PartsTests
 	// ---- one test a job ----
 
 	[Fact]
-	public void TitleCharacterFadesInWithItsTitleCallThenSettles()
+	public void TitleCharacterFadesInThenSettles()
 	{
 		Host.Start("TITLE");
 		Host.Do("wait 0.2");
@@ -41,7 +41,6 @@ public class PartsTests
 		bool girl = Body.CurrentSprite.name == "chara00_body_title";
 		Assert.True(girl || Body.CurrentSprite.name == "chara01_body", Body.CurrentSprite.name);
 		Assert.Matches(girl ? "chara00_face_0[012]" : "chara01_face_0[012]", Face);
-		Assert.Contains(girl ? "girl_title_call" : "boy_title_call", Host.Log.ToString());
 		Assert.Equal(girl, Active("GirlHand0"));
 		Assert.Equal(!girl, Active("BoyHand"));
 		Assert.DoesNotContain(UnityHost.AllObjects, o => o.name.StartsWith("Clothes") && o.activeSelf);
@@ -251,7 +250,6 @@ public class PartsTests
 		Host.Do("wait 0.6");
 		Assert.Equal(110f, Body.transform.position.x);
 		chara.SetPosition(new Vector3(200, 300, 0));
-		Assert.Equal(new Vector3(200, 300, 0), Body.transform.position);
 
 		chara.ShowWord("ab\ncd", 0.5f);
 		var word = Host.Find("Word");

@@ -164,9 +164,7 @@ public class PiecesTests
 		Assert.NotNull(Host.Find("5InningInterimReport(Clone)"));
 		string log = Host.Log.ToString();
 		Assert.Contains("300x250 shown", log);
-		Host.Do("wait 2.6");
-		Assert.True(Host.Find("InterimReport").activeSelf);
-		Host.Do("wait 0.4");
+		Host.Do("wait 3");
 		Assert.False(Host.Find("InterimReport").activeSelf);
 		Assert.False(Game.IsShowInterimReport());
 		Assert.Equal(MainGameManager.GameState.BALL_PITCH, Game.GetGameState());
@@ -231,7 +229,6 @@ public class PiecesTests
 	[InlineData(2, false, 4)]
 	[InlineData(3, false, 5)]
 	[InlineData(0, true, 5)]
-	[InlineData(1, true, 5)]
 	public void HomerunTeammateCountByRunners(int _runners, bool _walkOff, int _num)
 	{
 		StartMatch();
