@@ -10,11 +10,13 @@ using UnityEngine.UI;
 public static class Program
 {
 	public const string PrefsFile = "desk-baseball.prefs";
+	/// <summary>イニング選択の選択肢(SetSelectInningIndexの番号順)</summary>
+	static readonly int[] Innings = { 1, 3, 5, 9 };
 
 	public static int Main(string[] _args)
 	{
 		string scene = _args.Length > 0 ? _args[0] : "TITLE", mode = _args.Length > 1 ? _args[1] : "SINGLE", innings = _args.Length > 2 ? _args[2] : "3";
-		if (scene == "MAIN_GAME" && (!new[] { "SINGLE", "MULTI", "NETWORK", "TOURNAMENT" }.Contains(mode) || !new[] { "1", "3", "5", "9" }.Contains(innings)))
+		if (scene == "MAIN_GAME" && (!new[] { "SINGLE", "MULTI", "NETWORK", "TOURNAMENT" }.Contains(mode) || !Innings.Any(i => i.ToString() == innings)))
 		{
 			Console.Error.WriteLine("usage: MAIN_GAME [SINGLE|MULTI|NETWORK|TOURNAMENT] [1|3|5|9]");
 			return 1;
@@ -37,7 +39,7 @@ public static class Program
 		var mode = Enum.Parse<GameSaveData.MainGameMode>(_mode);
 		GameSaveData.SetSelectMainGameMode(mode);
 		GameSaveData.SetIsVsCpu(mode == GameSaveData.MainGameMode.SINGLE);
-		GameSaveData.SetSelectInningIndex(Array.IndexOf(new[] { 1, 3, 5, 9 }, _innings));
+		GameSaveData.SetSelectInningIndex(Array.IndexOf(Innings, _innings));
 	}
 
 	/// <summary>One typed line: wait S, click OBJECT METHOD [ARG...], set OBJECT MEMBER VALUE, key KEY, tap X Y, net on|off, pause on|off, dump.</summary>
@@ -61,8 +63,8 @@ public static class Program
 	/// <summary>A button tap: the method called on the object of that name, as a 2D Toolkit button sends it.</summary>
 	static void Click(string _object, string _method, string[] _arg)
 	{
-		var go = UnityHost.AllObjects.FirstOrDefault(o => o.name == _object && o.activeInHierarchy);
-		if (go == null) { UnityHost.Out.WriteLine($"click: no {_object} on screen"); return; }
+		var go = OnScreen("click", _object);
+		if (go == null) return;
 		foreach (var c in go.GetComponents<MonoBehaviour>())
 		{
 			var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(x => x.Name == _method && x.GetParameters().Length >= _arg.Length)
@@ -82,11 +84,19 @@ public static class Program
 		UnityHost.Out.WriteLine($"click: {_object} has no {_method}");
 	}
 
+	/// <summary>The active object of that name; none: a note for the typed command.</summary>
+	static GameObject OnScreen(string _command, string _object)
+	{
+		var go = UnityHost.AllObjects.FirstOrDefault(o => o.name == _object && o.activeInHierarchy);
+		if (go == null) UnityHost.Out.WriteLine($"{_command}: no {_object} on screen");
+		return go;
+	}
+
 	/// <summary>What an animation clip keys: a public field or property of the first component of the object that has it.</summary>
 	static void Set(string _object, string _member, string _value)
 	{
-		var go = UnityHost.AllObjects.FirstOrDefault(o => o.name == _object && o.activeInHierarchy);
-		if (go == null) { UnityHost.Out.WriteLine($"set: no {_object} on screen"); return; }
+		var go = OnScreen("set", _object);
+		if (go == null) return;
 		foreach (var c in go.GetComponents<Component>())
 		{
 			var f = c.GetType().GetField(_member);

@@ -11,6 +11,13 @@ public class AdTests
 {
 	const string BANNER = "AdMob banner 320x50 shown", POPUP = "i-mobile ad shown (spot im_textpopup_id)", INTERSTITIAL = "AdMob interstitial shown";
 
+	/// <summary>The scene's first frame run (the ad manager's Start); the ad manager.</summary>
+	static AdManager FirstFrame()
+	{
+		UnityHost.Step();
+		return AdManager.Instance;
+	}
+
 	static int Count(string _note) => Regex.Matches(Host.Log.ToString(), Regex.Escape(_note)).Count;
 	static T Private<T>(string _name) => Host.Field<T>(AdManager.Instance, _name);
 	static void Net(bool _on) => Host.Do(_on ? "net on" : "net off");
@@ -41,8 +48,7 @@ public class AdTests
 	public void OfflineAtSceneStartShowsNoAdAtAll()
 	{
 		Host.Start("TITLE", _online: false);
-		UnityHost.Step();
-		var ad = AdManager.Instance;
+		var ad = FirstFrame();
 		Host.Do("wait 2", "net on");
 		ad.ShowFullScreen(0);
 		ad.ShowInterstitial(0);
@@ -64,8 +70,7 @@ public class AdTests
 	public void FullScreenShowsThePopUpThenEverySixthInterstitial()
 	{
 		Host.Start("MAIN_GAME");
-		UnityHost.Step();
-		var ad = AdManager.Instance;
+		var ad = FirstFrame();
 		ad.ShowFullScreen(0);
 		Assert.Equal(1, Count(POPUP));
 		for (int round = 1; round <= 2; round++)
@@ -84,8 +89,7 @@ public class AdTests
 
 		// a count saved by an earlier launch: the interstitial comes right after the pop-up
 		Host.Start("MAIN_GAME");
-		UnityHost.Step();
-		ad = AdManager.Instance;
+		ad = FirstFrame();
 		PlayerPrefs.SetInt("DEFINE_SKIP_AD", 5);
 		ad.ShowInterstitial(1);
 		ad.ShowInterstitial(0); // after the pop-up: the i-mobile interstitial spot (never registered), not AdMob's count
@@ -103,8 +107,7 @@ public class AdTests
 	public void NativeAdUsesTheLoadedRectangleAndHidesTheBanner(string _mode, int _bannerShows)
 	{
 		Host.Start("MAIN_GAME", _mode: _mode);
-		UnityHost.Step();
-		var ad = AdManager.Instance;
+		var ad = FirstFrame();
 		ad.ShowBanner(AdManager.BANNER_POS.BOTTOM, true);
 		ad.ShowNativeAd(0);
 		Assert.True(ad.IsShowAdMobRectangle(AdPosition.Top));
@@ -131,8 +134,7 @@ public class AdTests
 	public void NativeAdFallsBackToAHouseAd(int _no)
 	{
 		Host.Start("TITLE", _online: false);
-		UnityHost.Step();
-		var ad = AdManager.Instance;
+		var ad = FirstFrame();
 		UnityEngine.Random.InitState(_no);
 		ad.ShowNativeAd(_no);
 		Assert.True(ad.IsShowNativeAd(_no));
@@ -180,8 +182,7 @@ public class AdTests
 	public void VideoPlaysOnTheFirstReadyNetworkThenWaitsAMinute()
 	{
 		Host.Start("MAIN_GAME");
-		UnityHost.Step();
-		var ad = AdManager.Instance;
+		var ad = FirstFrame();
 		var results = new List<bool>();
 		Assert.True(ad.IsCanPlayVideoAds());
 		ad.PlayVideoAds(results.Add);
@@ -212,8 +213,7 @@ public class AdTests
 	public void TapjoyOfferWallAndRewardPoints()
 	{
 		Host.Start("MAIN_GAME");
-		UnityHost.Step();
-		var ad = AdManager.Instance;
+		var ad = FirstFrame();
 		ad.ShowTapjoyOfferWall();
 		ad.ShowTapjoyOfferWall();
 		Assert.Equal(2, Count("Tapjoy placement shown (OfferWall)"));
