@@ -48,10 +48,10 @@ public static class Program
 		var w = _line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (w[0])
 		{
-			case "wait": UnityHost.Run(float.Parse(w[1])); break;
+			case "wait": UnityHost.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "click": Click(w[1], w[2], w.Skip(3).ToArray()); break;
 			case "key": UnityHost.PressKey(Enum.Parse<KeyCode>(w[1])); UnityHost.Step(); break;
-			case "tap": UnityHost.Tap(new Vector2(float.Parse(w[1]), float.Parse(w[2]))); UnityHost.Run(2 * UnityHost.FrameTime); break;
+			case "tap": UnityHost.Tap(new Vector2(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture))); UnityHost.Run(2 * UnityHost.FrameTime); break;
 			case "net": UnityHost.Reachability = w[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
 			case "set": Set(w[1], w[2], w[3]); break;
 			case "pause": StateBaseClass.SetPauseLevel(w[1] == "on" ? StateBaseClass.PAUSE_LEVEL.GAME : StateBaseClass.PAUSE_LEVEL.NONE); break;

@@ -1012,7 +1012,10 @@ public class AdManager : MonoBehaviour
 
                                 mCurrentResultNativeAdDataForGameObject = imNativeAdParam_0.adData;
                                 mCurrentResultNativeAdDataForGameObject.setClickListener(imNativeAdParam_0.adObj.adButton.gameObject);
-                                mCurrentResultNativeAdDataForGameObject.setClickListener(imNativeAdParam_0.adObj.adTex.gameObject);
+                                if (imNativeAdParam_0.adObj.adTex != null)
+                                {
+                                    mCurrentResultNativeAdDataForGameObject.setClickListener(imNativeAdParam_0.adObj.adTex.gameObject);
+                                }
 
                                 imNativeAdParam_0.isAdInit = true;
                             }
@@ -1056,7 +1059,10 @@ public class AdManager : MonoBehaviour
 
      
                                 mCurrentResultNativeAdDataForGameObject = imNativeAdParam_1.adData;
-                                mCurrentResultNativeAdDataForGameObject.setClickListener(imNativeAdParam_1.adObj.adTex.gameObject);
+                                if (imNativeAdParam_1.adObj.adTex != null)
+                                {
+                                    mCurrentResultNativeAdDataForGameObject.setClickListener(imNativeAdParam_1.adObj.adTex.gameObject);
+                                }
 
                                 imNativeAdParam_1.isAdInit = true;
                             }
@@ -1099,7 +1105,10 @@ public class AdManager : MonoBehaviour
                                 }
 
                                 mCurrentResultNativeAdDataForGameObject = imNativeAdParam_2.adData;
-                                mCurrentResultNativeAdDataForGameObject.setClickListener(imNativeAdParam_2.adObj.adTex.gameObject);
+                                if (imNativeAdParam_2.adObj.adTex != null)
+                                {
+                                    mCurrentResultNativeAdDataForGameObject.setClickListener(imNativeAdParam_2.adObj.adTex.gameObject);
+                                }
 
                                 imNativeAdParam_2.isAdInit = true;
                             }
@@ -1623,6 +1632,7 @@ public class AdManager : MonoBehaviour
     public void HandleSpendCurrencyResponseFailure(string error)
     {
         Debug.Log("C#: HandleSpendCurrencyResponseFailure: " + error);
+        taojoyRewardPointRequestWait = false;
     }
 
     // Award Currency Response
@@ -1761,6 +1771,7 @@ public class AdManager : MonoBehaviour
 
         if (AppLovin.IsIncentInterstitialReady() || AppLovin.IsPreloadedInterstitialVideo())
         {
+            isSkip = true;
             AppLovin.ShowRewardedInterstitial();
         }
     }
@@ -1772,6 +1783,7 @@ public class AdManager : MonoBehaviour
         if (ev.Contains("REWARDAPPROVEDINFO"))
         {
             Debug.Log("AppLovin REWARDAPPROVEDINFO");
+            isSkip = false;
         }
 
         // rewarded ad has loaded
@@ -1791,7 +1803,7 @@ public class AdManager : MonoBehaviour
         {
             Debug.Log("AppLovin HIDDENREWARDED");
             AppLovin.LoadRewardedInterstitial();
-            CompleteVideoAd(true);
+            CompleteVideoAd(!isSkip);
         }
     }
 
@@ -1812,7 +1824,7 @@ public class AdManager : MonoBehaviour
         // adMobBannerのインスタンスを作る
         if (adMobBannerView == null)
         {
-            string adUnitId = FDP_UNIT_ID_ANDROID;
+            string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_ID_ANDROID : FDP_UNIT_ID_IOS);
             adMobBannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
         }
 
@@ -1847,7 +1859,7 @@ public class AdManager : MonoBehaviour
     private void AdMobRequestInterstitial()
     {
 
-        string adUnitId = FDP_UNIT_INST_ID_ANDROID;
+        string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_INST_ID_ANDROID : FDP_UNIT_INST_ID_IOS);
         adMobInterstitialAd = new InterstitialAd(adUnitId);
         AdRequest request = new AdRequest.Builder().Build();
         adMobInterstitialAd.LoadAd(request);
@@ -1860,7 +1872,8 @@ public class AdManager : MonoBehaviour
         {
             if (adMobInterstitialAd.IsLoaded() == false)
             {
-                string adUnitId = FDP_UNIT_INST_ID_ANDROID;
+                string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_INST_ID_ANDROID : FDP_UNIT_INST_ID_IOS);
+                adMobInterstitialAd.Destroy();
                 adMobInterstitialAd = new InterstitialAd(adUnitId);
                 AdRequest request = new AdRequest.Builder().Build();
                 adMobInterstitialAd.LoadAd(request);
@@ -1904,7 +1917,7 @@ public class AdManager : MonoBehaviour
 
                 if (adMobRectangleViewTop == null)
                 {
-                    string adUnitId = FDP_UNIT_REC_TOP_ID_ANDROID;
+                    string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_REC_TOP_ID_ANDROID : FDP_UNIT_REC_TOP_ID_IOS);
                     adMobRectangleViewTop = new BannerView(adUnitId, AdSize.MediumRectangle, AdPosition.Top);
                     isLoadedAdMobRectangleViewTop = false;
                     isShowAdMobRectangleViewTop = false;
@@ -1934,7 +1947,7 @@ public class AdManager : MonoBehaviour
 
                 if (adMobRectangleViewBottom == null)
                 {
-                    string adUnitId = FDP_UNIT_REC_BOTTOM_ID_ANDROID;
+                    string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_REC_BOTTOM_ID_ANDROID : FDP_UNIT_REC_BOTTOM_ID_IOS);
                     adMobRectangleViewBottom = new BannerView(adUnitId, AdSize.MediumRectangle, AdPosition.Bottom);
                     isLoadedAdMobRectangleViewBottom = false;
                     isShowAdMobRectangleViewBottom = false;

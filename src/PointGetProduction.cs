@@ -27,6 +27,9 @@ public class PointGetProduction : SingletonCustom<PointGetProduction>
     /// <param name="_isAutoClose">時間で自動で閉じるか(falseならタップで閉じる)</param>
     public void Start(int _point, bool _isAddPoint, System.Action _callBack, float _delay, bool _isAutoClose)
     {
+        // 前の演出が残っていれば閉じてから始める
+        StopAllCoroutines();
+        Close();
         if (_isAddPoint)
         {
             GameSaveData.AddHavePoint(_point, true);

@@ -84,6 +84,17 @@ public class MatchTests
 		Assert.False(On("HelpRoot"));
 	}
 
+	/// <summary>J4 SINGLE first time on defence: the play help over the pitcher's start.</summary>
+	[Fact]
+	public void FirstPlayHelpOnDefenceShowsThePitcherStart()
+	{
+		Host.Start("MAIN_GAME", "SINGLE");
+		GameSaveData.SetFirstPlayerFirstAttack(false);
+		Host.Do("wait 0.1");
+		Assert.Equal(M.GameState.FIRST_HELP, State);
+		Assert.Equal(M.CameraType.PITCHER_START, Game.GetCameraType());
+	}
+
 	/// <summary>J4 MULTI, NETWORK, TOURNAMENT: no help, stage, the defence's uniform on the fielders, the mode's camera, first pitch at 4 s.</summary>
 	[Theory]
 	[InlineData("MULTI", M.CameraType.MULTI_PLAYER0_BATTER)]

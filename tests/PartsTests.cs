@@ -118,6 +118,21 @@ public class PartsTests
 		Assert.Equal(1f, image.material.GetFloat("_TransValue"));
 	}
 
+	/// <summary>A typed time is read the same on a machine whose language writes 0,15.</summary>
+	[Fact]
+	public void TypedWaitIsReadAlikeInEveryLanguage()
+	{
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			Match();
+			Host.Do("wait 0.15");
+			Assert.InRange(Host.Field<Image>(Host.Get<TransFade>(), "transImage").fillAmount, 0.4f, 0.6f);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
 	[Theory]
 	[InlineData("SINGLE", true)]
 	[InlineData("MULTI", false)]
@@ -290,7 +305,7 @@ public class PartsTests
 		Assert.False(Body.gameObject.activeSelf || Active("Clothes0_0"));
 		chara.SetVisible(true, true, 1f);
 		Host.Do("wait 0.5");
-		Assert.True(Body.gameObject.activeSelf);
+		Assert.True(Body.gameObject.activeSelf && Active("Clothes0_0"));
 		Assert.InRange(Body.color.a, 0.4f, 0.6f);
 		chara.Show(1, Vector3.zero);
 		chara.Hide();

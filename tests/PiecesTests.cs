@@ -104,7 +104,7 @@ public class PiecesTests
 
 	/// <summary>J10: the double play only with runners on and fewer than 2 outs; the first 3 matches use friendlier tables; the draw follows the table.</summary>
 	[Theory]
-	[InlineData(0, 0, 0, true, new[] { 60, 15, 35 })]
+	[InlineData(0, 0, 0, true, new[] { 60, 5, 35 })]
 	[InlineData(2, 1, 1, true, new[] { 60, 8, 22, 10 })]
 	[InlineData(1, 0, 0, false, new[] { 30, 5, 65 })]
 	[InlineData(0, 3, 1, false, new[] { 27, 3, 52, 18 })]
@@ -255,6 +255,11 @@ public class PiecesTests
 		var offset = Host.Field<Vector3[]>(walkOff, "targetPosOffset");
 		string uniform = "teammate_uniform_" + GameSaveData.GetSelectUniformNo(Game.GetInningTypePlayerNo(MainGameManager.InningType.BOTTOM));
 		Assert.All(charas, c => Assert.Equal(uniform, c.transform.Find("Object").GetComponent<Renderer>().material.name));
+		// The first to arrive bounces; the others still on their way keep bouncing as they run.
+		while (charas.All(c => c.transform.localPosition.y == 0f)) UnityHost.Step();
+		var running = charas.Where(c => c.transform.localPosition.y == 0f).Select(c => c.transform.Find("Object")).ToArray();
+		Assert.NotEmpty(running);
+		Assert.True(Enumerable.Range(0, 12).Max(f => { UnityHost.Step(); return running.Max(m => m.localPosition.y); }) > 0.05f);
 		Host.Do("wait 1.5");
 		for (int i = 0; i < charas.Length; i++)
 		{

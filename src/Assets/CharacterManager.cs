@@ -1142,6 +1142,13 @@ public class CharacterManager : SingletonCustom<CharacterManager>
                     this.girlHandSprite[i].color = new Color(1, 1, 1, 0);
                 }
                 this.boyHandSprite.color = new Color(1, 1, 1, 0);
+                for (int i = 0; i < this.charaClothesSprite[this.charaType].sprite.Length; i++)
+                {
+                    colorTemp = charaClothesSprite[this.charaType].sprite[i].color;
+                    colorTemp.a = 0;
+                    charaClothesSprite[this.charaType].sprite[i].color = colorTemp;
+                    this.charaClothesSprite[this.charaType].sprite[i].gameObject.SetActive(true);
+                }
 
                 // フェード開始
                 iTween.Stop(this.gameObject); // フェードキャンセル

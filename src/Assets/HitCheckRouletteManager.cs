@@ -165,6 +165,7 @@ public class HitCheckRouletteManager : SingletonCustom<HitCheckRouletteManager> 
         {
             PlayerPrefs.SetInt(PREF_MATCH_CNT, PlayerPrefs.GetInt(PREF_MATCH_CNT, 0) + 1);
             stopRouletteStopPerTableNormal[0] = 60;
+            stopRouletteStopPerTableNormal[1] = 5;
             stopRouletteStopPerTableNormal[2] = 35;
             stopRouletteStopPerTableSpecial[0] = 60;
             stopRouletteStopPerTableSpecial[1] = 8;

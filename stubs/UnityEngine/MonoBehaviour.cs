@@ -21,6 +21,7 @@ namespace UnityEngine
 			return UnityHost.StartCoroutine(this, e, methodName);
 		}
 		public void StopCoroutine(string methodName) => UnityHost.StopCoroutines(c => c.owner == this && c.byName == methodName);
+		public void StopAllCoroutines() => UnityHost.StopCoroutines(c => c.owner == this);
 	}
 
 	public class YieldInstruction { }

@@ -95,12 +95,10 @@ public class WalkOffTeammateChara : SingletonCustom<WalkOffTeammateChara>
 
 	private void OnCompleteMove(Hashtable _param)
 	{
-		for (int i = 0; i < charaObj.Length; ++i)
-		{
-			iTween.Stop(charaMesh[i].gameObject);
-			charaMesh[i].transform.SetLocalPositionY(0);
-			iTween.MoveTo(charaObj[(int)_param[0]].gameObject, iTween.Hash("y", charaObj[(int)_param[0]].transform.localPosition.y + 0.1f, "time", 0.2f, "easetype", iTween.EaseType.easeOutQuad, "looptype", iTween.LoopType.pingPong, "islocal", true));
-		}
+		int i = (int)_param[0];
+		iTween.Stop(charaMesh[i].gameObject);
+		charaMesh[i].transform.SetLocalPositionY(0);
+		iTween.MoveTo(charaObj[(int)_param[0]].gameObject, iTween.Hash("y", charaObj[(int)_param[0]].transform.localPosition.y + 0.1f, "time", 0.2f, "easetype", iTween.EaseType.easeOutQuad, "looptype", iTween.LoopType.pingPong, "islocal", true));
 	}
 
 	public void HideChara()

@@ -110,7 +110,7 @@ public class MainGameManager : SingletonCustom<MainGameManager> {
 		SingletonCustom<StageManager>.Instance.CreateStage();
 
 		if(PlayerPrefs.GetInt(PREF_FIRST_HELP, 0) == 0 && GameSaveData.CheckSelectMainGameMode(GameSaveData.MainGameMode.SINGLE)){
-			if(playerTurn[0] == TurnType.OFFENSE){
+			if(GameSaveData.IsFirstPlayerFirstAttack()){
 				MoveCamera(CameraType.BATTER_START);
 			}else{
 				MoveCamera(CameraType.PITCHER_START);

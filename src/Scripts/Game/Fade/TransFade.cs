@@ -151,4 +151,13 @@ public class TransFade : MonoBehaviour
 		transImage.material = this.matTransition[_randType];
         transImage.preserveAspect = true;
     }
+
+    /// <summary>
+    /// 暗転演出用破棄.
+    /// </summary>
+    private void OnDestroy()
+    {
+        Destroy(transSprite);
+        Destroy(transTexture);
+    }
 }
