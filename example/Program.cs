@@ -48,10 +48,10 @@ public static class Program
 		var w = _line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (w[0])
 		{
-			case "wait": UnityHost.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "wait": UnityHost.Run(Number(w[1])); break;
 			case "click": Click(w[1], w[2], w.Skip(3).ToArray()); break;
 			case "key": UnityHost.PressKey(Enum.Parse<KeyCode>(w[1])); UnityHost.Step(); break;
-			case "tap": UnityHost.Tap(new Vector2(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture))); UnityHost.Run(2 * UnityHost.FrameTime); break;
+			case "tap": UnityHost.Tap(new Vector2(Number(w[1]), Number(w[2]))); UnityHost.Run(2 * UnityHost.FrameTime); break;
 			case "net": UnityHost.Reachability = w[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; break;
 			case "set": Set(w[1], w[2], w[3]); break;
 			case "pause": StateBaseClass.SetPauseLevel(w[1] == "on" ? StateBaseClass.PAUSE_LEVEL.GAME : StateBaseClass.PAUSE_LEVEL.NONE); break;
@@ -116,7 +116,10 @@ public static class Program
 		: _type == typeof(Color) ? new Color(Part(_arg, 0), Part(_arg, 1), Part(_arg, 2), Part(_arg, 3))
 		: System.Convert.ChangeType(_arg, _type, System.Globalization.CultureInfo.InvariantCulture);
 
-	static float Part(string _arg, int _index) => float.Parse(_arg.Split(',')[_index], System.Globalization.CultureInfo.InvariantCulture);
+	static float Part(string _arg, int _index) => Number(_arg.Split(',')[_index]);
+
+	/// <summary>A typed number, read alike in every language (0.5, never 0,5).</summary>
+	static float Number(string _arg) => float.Parse(_arg, System.Globalization.CultureInfo.InvariantCulture);
 
 	/// <summary>What the screen shows: each active object, with its sprite, text, alpha or fill, then its local position and angles.</summary>
 	public static void Dump()

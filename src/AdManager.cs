@@ -181,10 +181,12 @@ public class AdManager : MonoBehaviour
 
     // AdMob
     private BannerView adMobBannerView;
+    private string FDP_UNIT_ID;
     public string FDP_UNIT_ID_ANDROID;
     public string FDP_UNIT_ID_IOS;
 
     private InterstitialAd adMobInterstitialAd;
+    private string FDP_UNIT_INST_ID;
     public string FDP_UNIT_INST_ID_ANDROID;
     public string FDP_UNIT_INST_ID_IOS;
 
@@ -192,6 +194,7 @@ public class AdManager : MonoBehaviour
     private BannerView adMobRectangleViewTop;
     private bool isLoadedAdMobRectangleViewTop;
     private bool isShowAdMobRectangleViewTop;
+    private string FDP_UNIT_REC_TOP_ID;
     public string FDP_UNIT_REC_TOP_ID_ANDROID;
     public string FDP_UNIT_REC_TOP_ID_IOS;
 
@@ -199,6 +202,7 @@ public class AdManager : MonoBehaviour
     private BannerView adMobRectangleViewBottom;
     private bool isLoadedAdMobRectangleViewBottom;
     private bool isShowAdMobRectangleViewBottom;
+    private string FDP_UNIT_REC_BOTTOM_ID;
     public string FDP_UNIT_REC_BOTTOM_ID_ANDROID;
     public string FDP_UNIT_REC_BOTTOM_ID_IOS;
 
@@ -272,6 +276,10 @@ public class AdManager : MonoBehaviour
             IM_NATIVE_ID_1 = IM_NATIVE_ID_1_ANDROID;
             IM_NATIVE_ID_2 = IM_NATIVE_ID_2_ANDROID;
             MAIO_ID = MAIO_ID_ANDROID;
+            FDP_UNIT_ID = FDP_UNIT_ID_ANDROID;
+            FDP_UNIT_INST_ID = FDP_UNIT_INST_ID_ANDROID;
+            FDP_UNIT_REC_TOP_ID = FDP_UNIT_REC_TOP_ID_ANDROID;
+            FDP_UNIT_REC_BOTTOM_ID = FDP_UNIT_REC_BOTTOM_ID_ANDROID;
         }
         else
         {
@@ -289,6 +297,10 @@ public class AdManager : MonoBehaviour
             IM_NATIVE_ID_1 = IM_NATIVE_ID_1_iOS;
             IM_NATIVE_ID_2 = IM_NATIVE_ID_2_iOS;
             MAIO_ID = MAIO_ID_iOS;
+            FDP_UNIT_ID = FDP_UNIT_ID_IOS;
+            FDP_UNIT_INST_ID = FDP_UNIT_INST_ID_IOS;
+            FDP_UNIT_REC_TOP_ID = FDP_UNIT_REC_TOP_ID_IOS;
+            FDP_UNIT_REC_BOTTOM_ID = FDP_UNIT_REC_BOTTOM_ID_IOS;
         }
     }
 
@@ -1824,7 +1836,7 @@ public class AdManager : MonoBehaviour
         // adMobBannerのインスタンスを作る
         if (adMobBannerView == null)
         {
-            string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_ID_ANDROID : FDP_UNIT_ID_IOS);
+            string adUnitId = FDP_UNIT_ID;
             adMobBannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
         }
 
@@ -1859,7 +1871,7 @@ public class AdManager : MonoBehaviour
     private void AdMobRequestInterstitial()
     {
 
-        string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_INST_ID_ANDROID : FDP_UNIT_INST_ID_IOS);
+        string adUnitId = FDP_UNIT_INST_ID;
         adMobInterstitialAd = new InterstitialAd(adUnitId);
         AdRequest request = new AdRequest.Builder().Build();
         adMobInterstitialAd.LoadAd(request);
@@ -1872,7 +1884,7 @@ public class AdManager : MonoBehaviour
         {
             if (adMobInterstitialAd.IsLoaded() == false)
             {
-                string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_INST_ID_ANDROID : FDP_UNIT_INST_ID_IOS);
+                string adUnitId = FDP_UNIT_INST_ID;
                 adMobInterstitialAd.Destroy();
                 adMobInterstitialAd = new InterstitialAd(adUnitId);
                 AdRequest request = new AdRequest.Builder().Build();
@@ -1917,7 +1929,7 @@ public class AdManager : MonoBehaviour
 
                 if (adMobRectangleViewTop == null)
                 {
-                    string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_REC_TOP_ID_ANDROID : FDP_UNIT_REC_TOP_ID_IOS);
+                    string adUnitId = FDP_UNIT_REC_TOP_ID;
                     adMobRectangleViewTop = new BannerView(adUnitId, AdSize.MediumRectangle, AdPosition.Top);
                     isLoadedAdMobRectangleViewTop = false;
                     isShowAdMobRectangleViewTop = false;
@@ -1947,7 +1959,7 @@ public class AdManager : MonoBehaviour
 
                 if (adMobRectangleViewBottom == null)
                 {
-                    string adUnitId = (Application.platform == RuntimePlatform.Android ? FDP_UNIT_REC_BOTTOM_ID_ANDROID : FDP_UNIT_REC_BOTTOM_ID_IOS);
+                    string adUnitId = FDP_UNIT_REC_BOTTOM_ID;
                     adMobRectangleViewBottom = new BannerView(adUnitId, AdSize.MediumRectangle, AdPosition.Bottom);
                     isLoadedAdMobRectangleViewBottom = false;
                     isShowAdMobRectangleViewBottom = false;

@@ -98,7 +98,7 @@ public class WalkOffTeammateChara : SingletonCustom<WalkOffTeammateChara>
 		int i = (int)_param[0];
 		iTween.Stop(charaMesh[i].gameObject);
 		charaMesh[i].transform.SetLocalPositionY(0);
-		iTween.MoveTo(charaObj[(int)_param[0]].gameObject, iTween.Hash("y", charaObj[(int)_param[0]].transform.localPosition.y + 0.1f, "time", 0.2f, "easetype", iTween.EaseType.easeOutQuad, "looptype", iTween.LoopType.pingPong, "islocal", true));
+		iTween.MoveTo(charaObj[i].gameObject, iTween.Hash("y", charaObj[i].transform.localPosition.y + 0.1f, "time", 0.2f, "easetype", iTween.EaseType.easeOutQuad, "looptype", iTween.LoopType.pingPong, "islocal", true));
 	}
 
 	public void HideChara()
