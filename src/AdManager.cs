@@ -215,7 +215,7 @@ public class AdManager : MonoBehaviour
     private bool IsCanNetwork = true;
 
     private TapjoyCallMethod tapjoyCallMethod;
-    private bool taojoyRewardPointRequestWait = false;
+    private bool tapjoyRewardPointRequestWait = false;
 
     public static AdManager Instance
     {
@@ -1494,7 +1494,7 @@ public class AdManager : MonoBehaviour
         {
             return;
         }
-        if(taojoyRewardPointRequestWait == false)
+        if(tapjoyRewardPointRequestWait == false)
         {
             this.tapjoyCallMethod = _method;
             Tapjoy.GetCurrencyBalance();            
@@ -1613,7 +1613,7 @@ public class AdManager : MonoBehaviour
         }
         if (balance > 0 && tapjoyCallMethod != null)
         {
-            taojoyRewardPointRequestWait = true;
+            tapjoyRewardPointRequestWait = true;
             if (PlayerPrefs.GetInt("PREF_TAPJOY_POINT_IGNORE", 0) ==1)
             {
                 tapjoyCallMethod(balance);
@@ -1638,13 +1638,13 @@ public class AdManager : MonoBehaviour
     public void HandleSpendCurrencyResponse(string currencyName, int balance)
     {
         Debug.Log("C#: HandleSpendCurrencyResponse: currencyName: " + currencyName + ", balance: " + balance);
-        taojoyRewardPointRequestWait = false;
+        tapjoyRewardPointRequestWait = false;
     }
 
     public void HandleSpendCurrencyResponseFailure(string error)
     {
         Debug.Log("C#: HandleSpendCurrencyResponseFailure: " + error);
-        taojoyRewardPointRequestWait = false;
+        tapjoyRewardPointRequestWait = false;
     }
 
     // Award Currency Response
@@ -2165,7 +2165,7 @@ public class AdManager : MonoBehaviour
 
             var density = dm.Get<float>("density");
 
-            return (int)((float)size / (float)density + 0.5f);
+            return (int)(size / density + 0.5f);
         }
     }
     #endregion
