@@ -159,14 +159,14 @@ public class MainGameManager : SingletonCustom<MainGameManager> {
 			GameSaveData.SetSelectInningIndex(0);
 		
 			// 攻守をランダムで決める
-			int fisrtAttackNo = 0;
+			int firstAttackNo = 0;
 			if(PlayerPrefs.GetInt(TurnOrderRouletteManager.FIRST_PLAY, 0) == 0){
-				fisrtAttackNo = 0;
+				firstAttackNo = 0;
 				PlayerPrefs.SetInt(TurnOrderRouletteManager.FIRST_PLAY, 1);
 			}else{
-				fisrtAttackNo = UnityEngine.Random.Range(0, 2);
+				firstAttackNo = UnityEngine.Random.Range(0, 2);
 			}
-			GameSaveData.SetFirstPlayerFirstAttack(fisrtAttackNo == 0);
+			GameSaveData.SetFirstPlayerFirstAttack(firstAttackNo == 0);
 			playerTurn[0] = (GameSaveData.IsFirstPlayerFirstAttack() ? TurnType.OFFENSE : TurnType.DEFENSE);
 			playerTurn[1] = (GameSaveData.IsFirstPlayerFirstAttack() ? TurnType.DEFENSE : TurnType.OFFENSE);
 
