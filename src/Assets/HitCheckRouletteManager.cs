@@ -277,7 +277,7 @@ public class HitCheckRouletteManager : SingletonCustom<HitCheckRouletteManager> 
                 rotateAngle = Vector3.zero;
             }
         }
-        SingletonCustom<CharacterManager>.Instance.Show((int)GameSaveData.GetSelectCharacter(), charaAnchor.position, CharacterManager.FaceType.NORMAL, 1f, false, 0f, SchoolData.GetCommonUniformNo(setColorNo, GameSaveData.MainGameMode.NONE), rotateAngle);
+        SingletonCustom<CharacterManager>.Instance.Show(GameSaveData.GetSelectCharacter(), charaAnchor.position, CharacterManager.FaceType.NORMAL, 1f, false, 0f, SchoolData.GetCommonUniformNo(setColorNo, GameSaveData.MainGameMode.NONE), rotateAngle);
         bottomRouletteNo = 0;
     }
 
@@ -591,7 +591,7 @@ public class HitCheckRouletteManager : SingletonCustom<HitCheckRouletteManager> 
                 rotateAngle = Vector3.zero;
             }
         }
-        SingletonCustom<CharacterManager>.Instance.Show((int)GameSaveData.GetSelectCharacter(), charaAnchor.position, setFaceType, 1f, false, 0f, SchoolData.GetCommonUniformNo(setColorNo, GameSaveData.MainGameMode.NONE), rotateAngle);
+        SingletonCustom<CharacterManager>.Instance.Show(GameSaveData.GetSelectCharacter(), charaAnchor.position, setFaceType, 1f, false, 0f, SchoolData.GetCommonUniformNo(setColorNo, GameSaveData.MainGameMode.NONE), rotateAngle);
     }
 
     //************************************************************.

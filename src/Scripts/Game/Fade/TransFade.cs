@@ -124,7 +124,7 @@ public class TransFade : MonoBehaviour
         transImage = transImageObj.AddComponent<Image>();
         transImage.color = transitionColor;
         transImage.sprite = null;
-        float spriteScaleRate = (float)Screen.height / (float)Screen.width;
+        float spriteScaleRate = (float)Screen.height / Screen.width;
 
         if (spriteScaleRate < 1) spriteScaleRate = 1;
 

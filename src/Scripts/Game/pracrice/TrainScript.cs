@@ -95,7 +95,7 @@ public class TrainScript : MonoBehaviour
 			iTween.MoveAdd(trainObj, iTween.Hash("x", 0.006f, "time", 0.12f, "islocal", true, "looptype", iTween.LoopType.pingPong, "easetype", iTween.EaseType.linear));
 
 			int _randType = Random.Range(0,100) >= 10 ? 0 : 1;
-			if(isChangeColor && _randType == (int)1)
+			if(isChangeColor && _randType == 1)
 			{
 				_randType = 0;
 			}
