@@ -22,14 +22,12 @@ public class TouchHelper : SingletonCustom<TouchHelper>
 	/// <summary>	判定.	</summary>
 	public bool IsTouchInput()
 	{
-		bool _ret = Input.touchCount > 0;
-		return _ret;
+		return Input.touchCount > 0;
 	}
 
 	public int GetTouchCount()
 	{
-		int _ret = Input.touchCount;
-		return _ret;
+		return Input.touchCount;
 	}
 	
 	public Vector3 GetTouchPos(TouchType _type)

@@ -308,7 +308,6 @@ public class Scene_Title : MonoBehaviour
 
 	private bool MiniGameCheckTime()
 	{
-		DateTime dateTime = DateTime.Now;
 		TimeSpan span = DateTime.Now - MiniGameGetSaveTime();
 
 		if(span.TotalSeconds >= MiniGameManager.PREF_MINIGAME_TIME_SPAN)
