@@ -22,7 +22,7 @@ public class AdTests
 	static T Private<T>(string _name) => Host.Field<T>(AdManager.Instance, _name);
 	static void Net(bool _on) => Host.Do(_on ? "net on" : "net off");
 
-	/// <summary>J16 from the title as a player meets it: banner off/on, i-mobile positions leave the AdMob banner alone, the quit dialog's house ad opens its store page.</summary>
+	/// <summary>The ads on the title as a player meets them: banner off/on, i-mobile positions leave the AdMob banner alone, the quit dialog's house ad opens its store page.</summary>
 	[Fact]
 	public void TitleShowsAdsAndTheQuitDialogWithAHouseAd()
 	{
@@ -38,9 +38,9 @@ public class AdTests
 		Assert.Equal(2, Count(BANNER));
 
 		Host.Do("key Escape", "wait 0.1");
-		int no = int.Parse(Host.Find("HouseAd").GetComponent<RawImage>().texture.name.Replace("house_ad_", ""));
+		int houseAd = int.Parse(Host.Find("HouseAd").GetComponent<RawImage>().texture.name.Replace("house_ad_", ""));
 		Host.Do("click AppQuitDialog ClickHouseAd");
-		Assert.Equal(new[] { AdManager.IM_NATIVE_HOUSE_AD_URL[no] }, UnityHost.OpenedUrls);
+		Assert.Equal(new[] { AdManager.IM_NATIVE_HOUSE_AD_URL[houseAd] }, UnityHost.OpenedUrls);
 	}
 
 	/// <summary>Offline as the scene started: no network ad at all, even when the network comes back; the house ads still work.</summary>
@@ -139,13 +139,13 @@ public class AdTests
 		ad.ShowNativeAd(_no);
 		Assert.True(ad.IsShowNativeAd(_no));
 		Assert.True(Host.Find("NativeAdContent" + _no).activeSelf);
-		int no = int.Parse(Host.Find("NativeAdImage" + _no).GetComponent<RawImage>().texture.name.Replace("house_ad_", ""));
-		string title = Private<string[,]>("IM_NATIVE_HOUSE_AD_TITLE")[no, 1], desc = Private<string[,]>("IM_NATIVE_HOUSE_AD_DESC")[no, 1];
+		int houseAd = int.Parse(Host.Find("NativeAdImage" + _no).GetComponent<RawImage>().texture.name.Replace("house_ad_", ""));
+		string title = Private<string[,]>("IM_NATIVE_HOUSE_AD_TITLE")[houseAd, 1], desc = Private<string[,]>("IM_NATIVE_HOUSE_AD_DESC")[houseAd, 1];
 		Assert.Equal(_no == 2 ? "" : title, Host.Find("NativeAdTitle" + _no).GetComponent<Text>().text);
 		Assert.EndsWith(desc, Host.Find("NativeAdDescription" + _no).GetComponent<Text>().text);
 		Assert.Equal(_no == 2, Host.Find("NativeAdDescription" + _no).GetComponent<Text>().text.Contains(title));
 		Host.Do("click NativeAd" + _no + " ClickAd");
-		Assert.Equal(new[] { AdManager.IM_NATIVE_HOUSE_AD_URL[no] }, UnityHost.OpenedUrls);
+		Assert.Equal(new[] { AdManager.IM_NATIVE_HOUSE_AD_URL[houseAd] }, UnityHost.OpenedUrls);
 		ad.ShowNativeAd(_no, false);
 		Assert.False(ad.IsShowNativeAd(_no));
 	}

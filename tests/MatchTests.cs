@@ -1,4 +1,4 @@
-// Match jobs J4–J9 through the example's match scene, then the rules they rest on.
+// The match through the example's match scene, then the rules it rests on.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -55,7 +55,7 @@ public class MatchTests
 
 	static void Near(Vector3 _expected, Vector3 _actual) => Assert.True(Vector3.Distance(_expected, _actual) < 0.001f, $"{_expected} != {_actual}");
 
-	/// <summary>J4 SINGLE: the play help first, then "PLAY BALL", bat and ball at 1.5 s, pitching at 4 s; the next match starts straight away.</summary>
+	/// <summary>SINGLE: the play help first, then "PLAY BALL", bat and ball at 1.5 s, pitching at 4 s; the next match starts straight away.</summary>
 	[Fact]
 	public void SingleShowsThePlayHelpOnlyOnTheFirstMatch()
 	{
@@ -84,7 +84,7 @@ public class MatchTests
 		Assert.False(On("HelpRoot"));
 	}
 
-	/// <summary>J4 SINGLE first time on defence: the play help over the pitcher's start.</summary>
+	/// <summary>SINGLE, first time on defence: the play help over the pitcher's start.</summary>
 	[Fact]
 	public void FirstPlayHelpOnDefenceShowsThePitcherStart()
 	{
@@ -95,7 +95,7 @@ public class MatchTests
 		Assert.Equal(M.CameraType.PITCHER_START, Game.GetCameraType());
 	}
 
-	/// <summary>J4 MULTI, NETWORK, TOURNAMENT: no help, stage, the defence's uniform on the fielders, the mode's camera, first pitch at 4 s.</summary>
+	/// <summary>MULTI, NETWORK, TOURNAMENT: no help, stage, the defence's uniform on the fielders, the mode's camera, first pitch at 4 s.</summary>
 	[Theory]
 	[InlineData("MULTI", M.CameraType.MULTI_PLAYER0_BATTER)]
 	[InlineData("NETWORK", M.CameraType.SINGLE_BATTER)]
@@ -115,7 +115,7 @@ public class MatchTests
 		Assert.True(On("Ball"));
 	}
 
-	/// <summary>J4 NETWORK: a one-inning match; player 0 attacks on the very first play, later the side is drawn.</summary>
+	/// <summary>NETWORK: a one-inning match; player 0 attacks on the very first play, later the side is drawn.</summary>
 	[Fact]
 	public void NetworkFirstAttackIsPlayerZeroOnlyOnTheFirstPlay()
 	{
@@ -134,7 +134,7 @@ public class MatchTests
 		Assert.Equal(2, seen.Count);
 	}
 
-	/// <summary>J5: each change: the interim report 2.2 s later for 3 s, then the other side's batter; the 6th half: GAME SET, result panel 2.5 s later.</summary>
+	/// <summary>Each change: the interim report 2.2 s later for 3 s, then the other side's batter; the 6th half: GAME SET, result panel 2.5 s later.</summary>
 	[Fact]
 	public void WholeMatchGoesThroughInterimReportsToTheResult()
 	{
@@ -274,7 +274,7 @@ public class MatchTests
 		Assert.Null(Host.Get<M>());
 	}
 
-	/// <summary>J6: 2 s after a homerun, the next batter with his bat, the homerun UI back, teammates hidden, audience calm, the next pitch.</summary>
+	/// <summary>2 s after a homerun, the next batter with his bat, the homerun UI back, teammates hidden, audience calm, the next pitch.</summary>
 	[Fact]
 	public void HomerunEffectEndsWithTheNextBatter()
 	{
@@ -295,7 +295,7 @@ public class MatchTests
 		Assert.Equal(0f, Host.Find("People0").transform.localPosition.y);
 	}
 
-	/// <summary>J6: a 4th ball or 3rd strike waits; a 3rd ball goes on to the next pitch, same batter.</summary>
+	/// <summary>A 4th ball or 3rd strike waits; a 3rd ball goes on to the next pitch, same batter.</summary>
 	[Theory]
 	[InlineData(MainTextUI.TextType.BALL, 4, 0, true)]
 	[InlineData(MainTextUI.TextType.STRIKE, 0, 3, true)]
@@ -308,7 +308,7 @@ public class MatchTests
 		Assert.Equal(1, Game.GetBattingOrder());
 	}
 
-	/// <summary>J7: the camera rig moves and turns to each type, its field of view tweened to the stage's or 60.</summary>
+	/// <summary>The camera rig moves and turns to each type, its field of view tweened to the stage's or 60.</summary>
 	[Theory]
 	[InlineData(M.CameraType.BATTER_START, 18f, 0f, 90f, 0f, 50f)]
 	[InlineData(M.CameraType.SINGLE_PITCHER, 8.359985f, -0.258f, 36.91f, 180f, 60f)]
@@ -330,7 +330,7 @@ public class MatchTests
 		Assert.Equal(_fov, camera.fieldOfView, 2);
 	}
 
-	/// <summary>J8: each out or hit moves the offence's order on, 9th to 1st; the other side keeps its own.</summary>
+	/// <summary>Each out or hit moves the offence's order on, 9th to 1st; the other side keeps its own.</summary>
 	[Fact]
 	public void BattingOrderWrapsAfterNinePerSide()
 	{
@@ -346,7 +346,7 @@ public class MatchTests
 		Assert.Equal("1P 1番 選手1", Text("BatterName"));
 	}
 
-	/// <summary>J9: debug change: 3 outs and "OUT"; stage dialog open/closed; a stage choice is kept and the match reloads on it.</summary>
+	/// <summary>Debug change: 3 outs and "OUT"; stage dialog open/closed; a stage choice is kept and the match reloads on it.</summary>
 	[Fact]
 	public void DebugChangeTurnAndStageSelect()
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J15, J17-J22: the character, gauge, tk2d adapter, thumbnail, transition fade, touch helper and train.</summary>
+/// <summary>The character, gauge, tk2d adapter, thumbnail, transition fade, touch helper and train.</summary>
 public class PartsTests
 {
 	static CharacterManager chara;
@@ -27,7 +27,7 @@ public class PartsTests
 		void LateUpdate() { seen.Add(Host.Find("ScoreBoard").activeSelf || Host.Find("CountBoard").activeSelf || Host.Find("PitcherUI").activeSelf); }
 	}
 
-	// ---- one test a job ----
+	// ---- one test a part ----
 
 	[Fact]
 	public void TitleCharacterFadesInThenSettles()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10-J14: the match scene's pieces (roulette, interim report, teammates, homerun text).</summary>
+/// <summary>The match scene's pieces (roulette, interim report, teammates, homerun text).</summary>
 public class PiecesTests
 {
 	static MainGameManager Game => Host.Get<MainGameManager>();
@@ -50,7 +50,7 @@ public class PiecesTests
 		Assert.Contains("sound: girl_roulette_" + Voice[r] + "_" + wordNo, Host.Log.ToString().Substring(_logFrom));
 	}
 
-	/// <summary>J10: spins, slows, stops on the drawn item, calls back, the character reacts, all hidden 1.5 s later.</summary>
+	/// <summary>The roulette spins, slows, stops on the drawn item, calls back, the character reacts, all hidden 1.5 s later.</summary>
 	[Fact]
 	public void RouletteSpinsSlowsStopsCallsBackReactsAndHides()
 	{
@@ -78,7 +78,7 @@ public class PiecesTests
 		Assert.False(Host.Find("WordText").activeInHierarchy);
 	}
 
-	/// <summary>J10: every item's reaction, with 1P or the CPU on offence.</summary>
+	/// <summary>Every roulette item's reaction, with 1P or the CPU on offence.</summary>
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -102,7 +102,7 @@ public class PiecesTests
 		Assert.All(seen, Assert.True);
 	}
 
-	/// <summary>J10: the double play only with runners on and fewer than 2 outs; the first 3 matches use friendlier tables; the draw follows the table.</summary>
+	/// <summary>Roulette: the double play only with runners on and fewer than 2 outs; the first 3 matches use friendlier tables; the draw follows the table.</summary>
 	[Theory]
 	[InlineData(0, 0, 0, true, new[] { 60, 5, 35 })]
 	[InlineData(2, 1, 1, true, new[] { 60, 8, 22, 10 })]
@@ -128,7 +128,7 @@ public class PiecesTests
 			Assert.InRange(count[i] / 40f, System.Math.Min(sum + _table[i], 100) - System.Math.Min(sum, 100) - 2.5f, System.Math.Min(sum + _table[i], 100) - System.Math.Min(sum, 100) + 2.5f);
 	}
 
-	/// <summary>J10 in MULTI: the face only (no line, no voice), turned to the defending player.</summary>
+	/// <summary>The roulette in MULTI: the face only (no line, no voice), turned to the defending player.</summary>
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -148,7 +148,7 @@ public class PiecesTests
 
 	static bool BannerShown => Host.Field<bool>(Host.Field<object>(AdManager.Instance, "adMobBannerView"), "visible");
 
-	/// <summary>J11: after the change the board shows the finished half's runs for 3 s with native ad 2, banner hidden; then hidden, play resumes, flag cleared.</summary>
+	/// <summary>Interim report: after the change the board shows the finished half's runs for 3 s with native ad 2, banner hidden; then hidden, play resumes, flag cleared.</summary>
 	[Fact]
 	public void InterimReportShowsTheBoardForThreeSecondsThenResumes()
 	{
@@ -172,7 +172,7 @@ public class PiecesTests
 		Assert.Contains("banner 320x50 shown", Host.Log.ToString().Substring(log.Length));
 	}
 
-	/// <summary>J11: the text height by inning count; the report hides the banner except in MULTI.</summary>
+	/// <summary>Interim report: the text height by inning count; the report hides the banner except in MULTI.</summary>
 	[Theory]
 	[InlineData("SINGLE", 1, 487.2f)]
 	[InlineData("SINGLE", 3, 487.2f)]
@@ -192,7 +192,7 @@ public class PiecesTests
 
 	static GameObject[] Teammates => Host.Field<GameObject[]>(Host.Get<HomerunTeammateChara>(), "charaObj");
 
-	/// <summary>J12: the teammates in the offence uniform on its bench side, bouncing; hidden again; the other side after the change.</summary>
+	/// <summary>The homerun teammates in the offence uniform on its bench side, bouncing; hidden again; the other side after the change.</summary>
 	[Fact]
 	public void HomerunTeammatesBounceOnTheOffenceBenchSide()
 	{
@@ -222,7 +222,7 @@ public class PiecesTests
 		Assert.NotEqual(GameSaveData.GetSelectUniformNo(0), GameSaveData.GetSelectUniformNo(1));
 	}
 
-	/// <summary>J12: 2-5 teammates by runners on base, 5 on a walk-off.</summary>
+	/// <summary>2-5 homerun teammates by runners on base, 5 on a walk-off.</summary>
 	[Theory]
 	[InlineData(0, false, 2)]
 	[InlineData(1, false, 3)]
@@ -238,7 +238,7 @@ public class PiecesTests
 		Assert.Equal(_num, Host.Get<HomerunTeammateChara>().GetCharaNum());
 	}
 
-	/// <summary>J13: the runner bounces; every teammate in the bottom side's uniform runs to him, faces him, bounces; hidden again.</summary>
+	/// <summary>Walk-off: the runner bounces; every teammate in the bottom side's uniform runs to him, faces him, bounces; hidden again.</summary>
 	[Fact]
 	public void WalkOffTeammatesRunToTheRunnerAndFaceHim()
 	{
@@ -277,7 +277,7 @@ public class PiecesTests
 		Assert.All(charas, c => { Assert.False(c.activeSelf); Assert.Equal(0f, c.transform.localPosition.y); });
 	}
 
-	/// <summary>J14: each HOMERUN letter slides 900 left, 0.075 s after the one before.</summary>
+	/// <summary>Each HOMERUN letter slides 900 left, 0.075 s after the one before.</summary>
 	[Fact]
 	public void HomerunLettersSlideInOneAfterAnother()
 	{

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Title scene (J1-J3), run through the example's TITLE builder with a prefs file in a temp folder.</summary>
+/// <summary>Title scene, run through the example's TITLE builder with a prefs file in a temp folder.</summary>
 public class TitleTests : IDisposable
 {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "TitleTests_" + Guid.NewGuid().ToString("N"));
@@ -22,7 +22,7 @@ public class TitleTests : IDisposable
 	static string Log(int _from = 0) => Host.Log.ToString().Substring(_from);
 	static int Count(string _text, string _what) => _text.Split(_what).Length - 1;
 
-	/// <summary>J1: first launch, step by step, then a second launch.</summary>
+	/// <summary>First launch, step by step, then a second launch.</summary>
 	[Fact]
 	public void FirstLaunchGrantsOnceAndRunsTheOpeningInOrder()
 	{
@@ -71,7 +71,7 @@ public class TitleTests : IDisposable
 		Assert.Contains("_title_call", Log());
 	}
 
-	/// <summary>J1: uniform 28 is not added to a player who owns it, and its chance comes once only.</summary>
+	/// <summary>Uniform 28 is not added to a player who owns it, and its chance comes once only.</summary>
 	[Fact]
 	public void Uniform28OnlyIfNotOwnedAndOnce()
 	{
@@ -84,7 +84,7 @@ public class TitleTests : IDisposable
 		Assert.Equal(0, GameSaveData.GetUniformHaveNum(28));
 	}
 
-	/// <summary>J1: the title call's voice is the shown character's (girl chara00 / boy chara01); both come up.</summary>
+	/// <summary>The title call's voice is the shown character's (girl chara00 / boy chara01); both come up.</summary>
 	[Fact]
 	public void TitleCallVoiceMatchesTheCharacter()
 	{
@@ -103,7 +103,7 @@ public class TitleTests : IDisposable
 		Assert.True(girl && boy);
 	}
 
-	/// <summary>J1: the school-series check mark on visits 1, 6, 11 (pops in, then pulses); the button shakes from 3 s.</summary>
+	/// <summary>The school-series check mark on visits 1, 6, 11 (pops in, then pulses); the button shakes from 3 s.</summary>
 	[Fact]
 	public void SchoolSeriesCheckEveryFifthVisitAndButtonShakes()
 	{
@@ -127,7 +127,7 @@ public class TitleTests : IDisposable
 		Assert.True(max > 0.5f);
 	}
 
-	/// <summary>J1: the gacha icon shows at 500 points or more.</summary>
+	/// <summary>The gacha icon shows at 500 points or more.</summary>
 	[Theory]
 	[InlineData(499, false)]
 	[InlineData(500, true)]
@@ -139,7 +139,7 @@ public class TitleTests : IDisposable
 		Assert.Equal(_shown, Shown("GachaIcon"));
 	}
 
-	/// <summary>J1: the mini-game icon shows once its span has passed since the saved time.</summary>
+	/// <summary>The mini-game icon shows once its span has passed since the saved time.</summary>
 	[Theory]
 	[InlineData(60, true)]
 	[InlineData(-60, false)]
@@ -152,7 +152,7 @@ public class TitleTests : IDisposable
 		Assert.Equal(_shown, Shown("MiniGameIcon"));
 	}
 
-	/// <summary>J2: the sound button turns sound off (silent launch, no BGM) and on again (menu BGM and button sound).</summary>
+	/// <summary>The sound button turns sound off (silent launch, no BGM) and on again (menu BGM and button sound).</summary>
 	[Fact]
 	public void SoundButtonTogglesSoundAndTheMenuBgm()
 	{
@@ -171,7 +171,7 @@ public class TitleTests : IDisposable
 		Assert.True(SingletonCustom<AudioManager>.Instance.IsBgmPlaying(AudioManager.BGM_INDEX.MENU));
 	}
 
-	/// <summary>J2: each scene button saves its choice, plays the button sound, fades for 0.5 s, then loads its scene.</summary>
+	/// <summary>Each scene button saves its choice, plays the button sound, fades for 0.5 s, then loads its scene.</summary>
 	[Theory]
 	[InlineData("ClickSingleBtn", "INNING_SELECT", GameSaveData.MainGameMode.SINGLE, true)]
 	[InlineData("ClickMultiBtn", "INNING_SELECT", GameSaveData.MainGameMode.MULTI, false)]
@@ -204,7 +204,7 @@ public class TitleTests : IDisposable
 		Assert.Equal(_button == "ClickRankingBtn" ? 1 : 0, PlayerPrefs.GetInt("DEFINE_OPEN_RANKING"));
 	}
 
-	/// <summary>J2: help shows all pages; school series opens the promo page; each with the button sound.</summary>
+	/// <summary>Help shows all pages; school series opens the promo page; each with the button sound.</summary>
 	[Fact]
 	public void HelpAndSchoolSeriesButtons()
 	{
@@ -219,7 +219,7 @@ public class TitleTests : IDisposable
 		Assert.Equal(6, Count(Log(from), "sound: se_button_common"));
 	}
 
-	/// <summary>J2: the recommended app opens its store page, but not while the scene fades in or out.</summary>
+	/// <summary>The recommended app opens its store page, but not while the scene fades in or out.</summary>
 	[Fact]
 	public void RecommendedAppOpensItsStoreUnlessFading()
 	{
@@ -235,7 +235,7 @@ public class TitleTests : IDisposable
 		Assert.Equal("", Log(from));
 	}
 
-	/// <summary>J2: no title button acts while the login bonus, the help or the quit dialog is on top.</summary>
+	/// <summary>No title button acts while the login bonus, the help or the quit dialog is on top.</summary>
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
@@ -257,7 +257,7 @@ public class TitleTests : IDisposable
 		Assert.Equal(_layers == 1 ? "ModeDescPage0" : null, new[] { "ModeDescPage0", "PlayDescPage0" }.FirstOrDefault(Shown));
 	}
 
-	/// <summary>J3: the back key closes the top layer; on the title it opens the quit dialog, "no" closes it, "yes" quits.</summary>
+	/// <summary>The back key closes the top layer; on the title it opens the quit dialog, "no" closes it, "yes" quits.</summary>
 	[Fact]
 	public void BackKeyClosesLayersThenAsksToQuit()
 	{
