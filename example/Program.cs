@@ -1,6 +1,5 @@
 // The host's part: starts a scene like Unity does, runs its frames and turns typed lines into taps and keys.
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using TMPro;
@@ -11,7 +10,7 @@ public static class Program
 {
 	public const string PrefsFile = "desk-baseball.prefs";
 	/// <summary>イニング選択の選択肢(SetSelectInningIndexの番号順)</summary>
-	static readonly int[] Innings = { 1, 3, 5, 9 };
+	internal static readonly int[] Innings = { 1, 3, 5, 9 };
 
 	public static int Main(string[] _args)
 	{

@@ -18,8 +18,8 @@ namespace UnityEngine
 		internal static bool Alive(Object o) => !(o is null) && !o.destroyed;
 		public static bool operator ==(Object a, Object b)
 		{
-			bool an = !Alive(a), bn = !Alive(b);
-			return an || bn ? an && bn : ReferenceEquals(a, b);
+			bool aNull = !Alive(a), bNull = !Alive(b);
+			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object o) => o is Object x ? this == x : o == null && !Alive(this);
